@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AdMobPluginDebug : MonoBehaviour
+{
+    public void OnGUI_()
+    {
+    }
+}

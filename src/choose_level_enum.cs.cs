@@ -1,0 +1,8 @@
+/// <summary>
+/// Level is 0 and so is the default value.
+/// </summary>
+public enum ChooseLevel
+{
+    Level,
+    SubLevel
+}
