@@ -140,9 +140,9 @@ public class Control : MonoBehaviour {
         // Objects from an earlier build are destroyed before the rebuild, so calling Start_inst
         // again does not stack two boards.
         if (gos != null) {
-        	foreach (GameObject go in gos) {
-        		go.SetActive(false);
-                GameObject.DestroyImmediate(go);
+        	foreach (GameObject old in gos) {
+        		old.SetActive(false);
+                GameObject.DestroyImmediate(old);
         	}
         }
 

@@ -11,8 +11,8 @@ public class DesignPhotoCell : MonoBehaviour {
 	public int xc;
 	public int yc;
 	
-	public DesignPhotoWood woodlscr;
-	public DesignPhotoWood woodtscr;
+	public Wood woodlscr;
+	public Wood woodtscr;
 	
 	public Material[] materials;
 	
@@ -25,8 +25,8 @@ public class DesignPhotoCell : MonoBehaviour {
 	
 	public void setmat(int i)
 	{
-		(WoodL.GetComponent("DesignPhotoWood") as DesignPhotoWood).setmat(i);
-		(WoodT.GetComponent("DesignPhotoWood") as DesignPhotoWood).setmat(i);
+		(WoodL.GetComponent("Wood") as Wood).setmat(i);
+		(WoodT.GetComponent("Wood") as Wood).setmat(i);
 	}
 	
 	/// <summary>

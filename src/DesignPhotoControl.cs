@@ -37,7 +37,7 @@ public class DesignPhotoControl : MonoBehaviour {
 	void getmatnom()
 	{
 		int nom = 0;
-		switch(DesignPhotoGamePlay.level){
+		switch(GamePlay.level){
 		case 0:
 			nom = 0;
 			break;

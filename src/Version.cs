@@ -1,0 +1,5 @@
+// The edition the game is built as.
+public enum Version
+{
+	full
+}
