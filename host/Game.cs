@@ -41,6 +41,7 @@ namespace MazeHost
 		// An NGUI button: active, its collider on; pressed, released and clicked. Else an IMGUI button of that caption.
 		public static bool Click(string name)
 		{
+			EngineLoop.StartNew();
 			GameObject go = GameObject.Find(name);
 			Collider col = go == null ? null : go.GetComponent<Collider>();
 			if (col != null && col.enabled)

@@ -315,8 +315,8 @@ public class LevelManagerNgui : MonoBehaviour {
 			}
 		}
 		maxLevel = maxSubLevels.Length;
-		//material storing
-		if (GamePlay.firsttime) {
+		//material storing: shuffled once, a saved order is kept on later starts
+		if (GamePlay.firsttime && CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString ("Matirials") == string.Empty) {
             GamePlay.rand = new System.Random();
             int sum = 0;
             int materials = 0;

@@ -29,8 +29,10 @@ namespace UnityEngine
 		public static bool Load(string name)
 		{
 			if (sceneBuilder == null) return false;
-			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parent == null && !go.kept) destroy(go);
+			// The old scene goes only once the new one is there: an unknown name changes nothing.
+			var old = new List<GameObject>();
+			foreach (GameObject go in objects)
+				if (go.transform.parent == null && !go.kept) old.Add(go);
 			var made = building = new List<GameObject>();
 			bool ok;
 			try { ok = sceneBuilder(name); }
@@ -40,6 +42,7 @@ namespace UnityEngine
 				Debug.Log("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 				return false;
 			}
+			foreach (GameObject go in old) destroy(go);
 			level = name;
 			Time.timeSinceLevelLoad = 0;
 			foreach (GameObject go in made)
@@ -61,12 +64,7 @@ namespace UnityEngine
 			Time.deltaTime = Time.smoothDeltaTime = step;
 			Time.realtimeSinceStartup += step;
 			Time.timeSinceLevelLoad += step;
-			foreach (Component c in live())
-				if (!c.started)
-				{
-					c.started = true;
-					call(c, "Start", null);
-				}
+			StartNew();
 			physics();
 			foreach (Component c in live())
 				if (c.started) call(c, "Update", null);
@@ -82,6 +80,17 @@ namespace UnityEngine
 				pending = null;
 				Load(name);
 			}
+		}
+
+		// Start for the scripts that have not had it: before their first Update, and before input reaches them.
+		public static void StartNew()
+		{
+			foreach (Component c in live())
+				if (!c.started)
+				{
+					c.started = true;
+					call(c, "Start", null);
+				}
 		}
 
 		// Scripts of active objects that are enabled.
