@@ -192,7 +192,10 @@ namespace MazeHost
 		{
 			GameObject g = Make.Obj(name);
 			g.tag = "Win";
-			Make.Add<BoxCollider>(g).isTrigger = true;
+			BoxCollider box = Make.Add<BoxCollider>(g);
+			box.isTrigger = true;
+			// Tall enough to hold a ball put back at y 1 off the edge: no gravity here brings it down.
+			box.size = new Vector3(1, 3, 1);
 			return EngineLoop.Prefab(g);
 		}
 

@@ -317,14 +317,14 @@ public class Player : MonoBehaviour
 				pozx=-8.5f;
 				UpDown=1;
 			}
-			// Example with xd 10: cell width 1.1, z 5.5 rounds to 10 and is clamped to 9, centre
+			// Example with xd 10: cell width 1.1, z 5.5 gives 10 and is clamped to 9, centre
 			// 4.95.
-			int poz=Mathf.RoundToInt((pozz-(-5.5f))/(11.0f/xd));
+			int poz=Mathf.FloorToInt((pozz-(-5.5f))/(11.0f/xd));
 			if (poz>=xd) {poz=xd-1;}
 			xpoz=poz;
 			float cellX=-5.5f+(11.0f/xd)*(poz+0.5f);
 			
-			poz=Mathf.RoundToInt((pozx-(-8.5f))/(17.0f/yd));
+			poz=Mathf.FloorToInt((pozx-(-8.5f))/(17.0f/yd));
 			if (poz>=yd) {poz=yd-1;}
 			ypoz=poz;
 			float Z=-8.5f+(17.0f/yd)*(poz+0.5f);

@@ -1,0 +1,354 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using CodeStage.AntiCheat.ObscuredTypes;
+using MazeHost;
+using UnityEngine;
+using Xunit;
+
+// Jobs 6-10, 19 and 23: playing a maze; then the timer's and the progress rules they rest on.
+public class PlayTests
+{
+	static LevelManager Manager() { return Fresh.Find<LevelManager>("LevelManager"); }
+	static Player Ball() { return Fresh.Find<Control>("Control").ballscr; }
+	static Vector3 Velocity(Player p) { return p.GetComponent<Rigidbody>().velocity; }
+	static UILabel Label(string name) { return Fresh.Find<UILabel>(name); }
+	static bool On(GameObject go) { return go.GetComponent<Collider>().enabled; }
+	// The menu shows a tier's grid of mazes.
+	static bool OnGrid() { var m = Fresh.Find<LevelManagerNgui>("LevelManagerNgui"); return m.SubMenu.transform.position == m.MainPlace.transform.position; }
+	// A fresh launch of the first maze, built and timed.
+	static void Maze() { Fresh.Launch("Lab6x9"); Fresh.Frames(2); }
+	// The x speed the ball gains over one frame.
+	static float Push(Player p) { float v = Velocity(p).x; Fresh.Frames(1); return Velocity(p).x - v; }
+	// The seconds of a "TIME mm:ss" text.
+	static int Seconds(string time) { return int.Parse(time.Substring(5, 2)) * 60 + int.Parse(time.Substring(8, 2)); }
+
+	// From a fresh menu (with this progress saved, if any) into a maze: its tier, then its grid cell.
+	static void Enter(string progress, string tier, string cell, float wait)
+	{
+		Fresh.Launch();
+		Fresh.Frames(3);
+		if (progress != null)
+		{
+			ObscuredPrefs.SetString("Sublevel_Unlocked", progress);
+			Application.LoadLevel("MainLevel");
+			Fresh.Frames(2);
+		}
+		Game.Click(tier);
+		Game.Wait(1);
+		Assert.True(Game.Click(cell));
+		Game.Wait(wait);
+	}
+
+	// A lost level: the dialog open, Continue greyed out and its collider off.
+	static void AssertLost(LevelManager lm)
+	{
+		Assert.True(lm.LooseDialog.activeSelf);
+		Assert.Equal(new Color32(139, 139, 139, 255), lm.ButtonContinue.GetComponent<UIWidget>().color);
+		Assert.False(On(lm.ButtonContinue));
+	}
+
+	// Job 6: tilt pushes the ball; a touched wall damps the push toward it, which recovers over dtime;
+	// a ball past the edge is put back on the centre of its nearest cell and stopped.
+	[Fact]
+	public void TiltSteersTheBallDampedByWallsAndKeptOnTheBoard()
+	{
+		Maze();
+		Player ball = Ball();
+		// A full push is speed*3 over a frame, 0.02 of it a step: 0.55 a frame at a tilt of 0.1.
+		Game.Run("tilt 0.1 0");
+		Vector3 at = ball.transform.position;
+		Assert.Equal(0.55f, Push(ball), 4);
+		Assert.True(ball.transform.position.x > at.x);
+		// The wall of the ball's cell ahead of it (higher x) touches it: pushing on is damped, pulling back is not.
+		Cell cell = EngineLoop.all.Select(g => g.GetComponent<Cell>()).First(c => c != null && c.xc == 5 && c.yc == 8);
+		Assert.True(cell.WoodL.transform.position.x > ball.transform.position.x);
+		var touch = new Collision(ball.gameObject, Vector3.zero);
+		cell.WoodL.SendMessage("OnCollisionEnter", touch);
+		Assert.Equal(0.55f * ball.koeff, Push(ball), 4);
+		Input.acceleration = new Vector3(-0.1f, 0, 0);
+		Assert.Equal(-0.55f, Push(ball), 4);
+		// Off the wall the push recovers: about halfway after dtime/2, whole after dtime.
+		Input.acceleration = new Vector3(0.1f, 0, 0);
+		cell.WoodL.SendMessage("OnCollisionExit", touch);
+		Game.Wait(ball.dtime / 2);
+		Assert.InRange(Push(ball) / 0.55f, 0.5f, 0.6f);
+		Game.Wait(ball.dtime / 2 + 0.1f);
+		Assert.Equal(0.55f, Push(ball), 4);
+		// Past the -x edge at z 3.0 (cell 4 spans 1.83 to 3.67 in z): back on the centre of cell (4, 0), stopped.
+		Input.acceleration = Vector3.zero;
+		ball.transform.position = new Vector3(-8.6f, 0, 3.0f);
+		ball.GetComponent<Rigidbody>().velocity = new Vector3(-3, 0, 0);
+		Fresh.Frames(1);
+		Assert.Equal(-8.5f + 17f / 9 * 0.5f, ball.transform.position.x, 4);
+		Assert.Equal(-5.5f + 11f / 6 * 4.5f, ball.transform.position.z, 4);
+		Assert.Equal(Vector3.zero, Velocity(ball));
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	// Job 7: tilted into the goal's corner the ball wins; the win label plays, the next maze opens, the time is
+	// kept, progress is saved, and the menu comes back and enters the next maze by itself.
+	[Fact]
+	public void BallAtTheGoalWinsAndTheMenuEntersTheNextMaze()
+	{
+		Enter(null, "Easy", "btn00cld", 3.2f);
+		Player ball = Ball();
+		Game.Run("tilt 1 -0.6");
+		string kept = null;
+		for (int i = 0; i < 60 && !ball.win; i++)
+		{
+			kept = Label("Time").text;
+			Fresh.Frames(1);
+		}
+		Assert.True(ball.win);
+		Assert.Equal("", Label("Time").text);
+		Game.Wait(0.6f);
+		Assert.Contains("label WinLabel: YOU WIN!", Game.Shown());
+		// Its scale tween ends in its fade, whose end sets the fade pulsing and starts the win-loose label.
+		Game.Wait(1);
+		Assert.Equal(UITweener.Style.PingPong, Label("WinLabel").GetComponent<TweenAlpha>().style);
+		Assert.True(Label("WinLoose").GetComponent<TweenTransform>().enabled);
+		// That label's end is LevelManager.ForceWin: the next maze unlocked, the time kept, both saved, the menu.
+		Game.Wait(2.1f);
+		Assert.Equal("MainLevel", EngineLoop.level);
+		Assert.Equal("2,0,0", ObscuredPrefs.GetString("Sublevel_Unlocked"));
+		Assert.StartsWith(Seconds(kept) + ",-1,", ObscuredPrefs.GetString("Times"));
+		Game.Wait(1.5f);
+		Assert.Equal("Lab8x12", EngineLoop.level);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	// Job 8: time up: "YOU LOOSE!", its animation, then the dialog with Continue greyed and off, and the menu button off.
+	[Fact]
+	public void TimeUpLosesAndOffersNoContinue()
+	{
+		Maze();
+		LevelManager lm = Manager();
+		Game.Wait(45.5f);
+		UILabel loose = Label("WinLoose");
+		Assert.Equal("YOU LOOSE!", Label("Time").text);
+		Assert.False(Label("Time").enabled);
+		Assert.Equal("YOU LOOSE!", loose.text);
+		Assert.True(loose.enabled && loose.GetComponent<TweenTransform>().enabled);
+		Assert.False(lm.LooseDialog.activeSelf);
+		Game.Wait(2.1f);
+		Assert.Equal(lm.Timer.GetComponent<TimerNgui>().LabelWinLooseTo.transform.localScale, loose.transform.localScale);
+		AssertLost(lm);
+		Assert.False(On(lm.Menu));
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	// Job 9: a hole draws the ball in and shrinks it until it is gone, and the level is lost.
+	[Fact]
+	public void HoleSwallowsTheBallAndTheLevelIsLost()
+	{
+		Maze();
+		Player ball = Ball();
+		Vector3 near = ball.transform.position + new Vector3(0.3f, 0, 0.2f);
+		GameObject hole = Make.Obj("Hole", null, near.x, near.y, near.z);
+		hole.tag = "Enemy";
+		BoxCollider trigger = Make.Add<BoxCollider>(hole);
+		trigger.isTrigger = true;
+		ball.SendMessage("OnTriggerEnter", trigger);
+		Fresh.Frames(1);
+		Assert.True(Velocity(ball).x > 0 && Velocity(ball).z > 0);
+		float size = ball.transform.localScale.x;
+		Game.Wait(5);
+		Assert.Equal(size - 0.5f, ball.transform.localScale.x, 2);
+		Assert.True((ball.transform.position - hole.transform.position).magnitude < 0.5f);
+		Game.Wait(7);
+		Assert.True(ball.dead && !ball.mesh.GetComponent<Renderer>().enabled);
+		Game.Wait(2.1f);
+		AssertLost(Manager());
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	// Job 10: the menu button pauses timer and ball; continue resumes without counting the pause;
+	// retry reloads the maze; menu returns to the tier's grid.
+	[Fact]
+	public void InMazeMenuPausesContinuesRetriesAndReturns()
+	{
+		Enter(null, "Easy", "btn00cld", 1.2f);
+		LevelManager lm = Manager();
+		Player ball = Ball();
+		Game.Run("tilt 0.1 0");
+		Game.Wait(2);
+		Vector3 v = Velocity(ball);
+		Assert.True(Game.Click("Menu"));
+		Assert.Equal(Vector3.zero, Velocity(ball));
+		Assert.True(lm.LooseDialog.activeSelf && On(lm.ButtonContinue) && !On(lm.Menu));
+		string paused = Label("Time").text;
+		Vector3 at = ball.transform.position;
+		Game.Wait(10);
+		Assert.Equal(paused, Label("Time").text);
+		Assert.Equal(at, ball.transform.position);
+		// Continue: the ball rolls on at its speed, plus this frame's push; the clock goes on from where it stood.
+		Assert.True(Game.Click("continue"));
+		Assert.False(lm.LooseDialog.activeSelf);
+		Assert.Equal(v.x + 0.55f, Velocity(ball).x, 3);
+		Game.Wait(1.1f);
+		Assert.InRange(Seconds(paused) - Seconds(Label("Time").text), 1, 2);
+		Game.Click("Menu");
+		Assert.True(Game.Click("retry"));
+		Fresh.Frames(1);
+		Assert.Equal("Lab6x9", EngineLoop.level);
+		Assert.NotSame(ball, Ball());
+		Assert.Equal("TIME 00:45", Label("Time").text);
+		Game.Click("Menu");
+		Assert.True(Game.Click("menu"));
+		Fresh.Frames(1);
+		Assert.Equal("MainLevel", EngineLoop.level);
+		Assert.True(OnGrid());
+		Assert.Equal("6x9\nCells", GameObject.Find("btn00").transform.FindChild("Label").GetComponent<UILabel>().text);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	// Job 19: the carousel steps through the backgrounds both ways, one shown at a time, wrapping at both
+	// ends; down writes the position to the console.
+	[Fact]
+	public void BackgroundCarouselStepsAndWraps()
+	{
+		Maze();
+		LevelManager lm = Manager();
+		Transform bg = GameObject.Find("bckgrnd").transform;
+		UISprite[] both = { bg.FindChild("BackGround").GetComponent<UISprite>(), bg.FindChild("BackGround1").GetComponent<UISprite>() };
+		// Only the one shown is active, with its sprite.
+		Action<int, string> shows = (k, sprite) =>
+		{
+			Assert.Equal(new[] { k == 0, k == 1 }, both.Select(b => b.gameObject.activeSelf));
+			Assert.Equal(sprite, both[k].spriteName);
+		};
+		// The sprite list: 1, 5, ..., 33 on BackGround, then 38, ..., 49 on BackGround1.
+		lm.ForceRight();
+		shows(0, "05_main");
+		lm.ForceLeft();
+		lm.ForceLeft();
+		shows(1, "49_main");
+		lm.ForceRight();
+		shows(0, "01_main");
+		lm.ForceDown();
+		Assert.Equal("0", cosoleData.lines.Last());
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	// The text on the echo glyph cells; cell 10 stands in the colon's place when the colon's cell is blank.
+	static string Spell(EchoGameObject[] cells)
+	{
+		var glyph = new char[64];
+		for (int c = 255; c >= 32; c--)
+			if (TimerEcho.charLookup[c] >= 0) glyph[TimerEcho.charLookup[c]] = (char)c;
+		int[] order = glyph[cells[7].cell] == ' ' ? new[] { 0, 1, 2, 3, 4, 5, 6, 10, 8, 9 } : Enumerable.Range(0, 10).ToArray();
+		return new string(order.Select(k => glyph[cells[k].cell]).ToArray());
+	}
+
+	// Job 23: the echo timer counts down on its glyph cells, flashes them near the end, and at time up spells
+	// YOU LOOSE! and marks the player lost. No host scene holds its objects, so the test makes them.
+	[Fact]
+	public void EchoTimerCountsDownFlashesAndLoses()
+	{
+		Fresh.Launch("Menu");
+		Fresh.Frames(1);
+		foreach (string name in new[] { "CameraGui", "fadeplate" }) Make.Add<EchoGameObject>(Make.Obj(name));
+		var cells = new EchoGameObject[11];
+		for (int k = 0; k < 11; k++) cells[k] = Make.Add<EchoGameObject>(Make.Obj("DataPanel3_char" + (k < 10 ? k : 61)));
+		Player player = Make.Add<Player>(Make.Obj("Ball"));
+		player.enabled = false;
+		TimerEcho echo = Make.Add<TimerEcho>(Make.Obj("Timer"));
+		echo.player = player;
+		echo.Start_(15, 5, 0);
+		Fresh.Frames(1);
+		Assert.Equal("TIME 00:15", Spell(cells));
+		Game.Wait(6);
+		Assert.InRange(Seconds(Spell(cells)), 8, 9);
+		Assert.Empty(EchoFXEvent.events);
+		Game.Wait(5);
+		Assert.InRange(Seconds(Spell(cells)), 3, 4);
+		Assert.Equal(cells.Take(10), EchoFXEvent.events.Select(e => e.target));
+		Assert.DoesNotContain(EchoFXEvent.events, e => e.stopped);
+		Assert.False(player.loose);
+		Game.Wait(5);
+		Assert.Equal("YOU LOOSE!", Spell(cells));
+		Assert.True(player.loose);
+		Assert.All(EchoFXEvent.events, e => Assert.True(e.stopped));
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	// FPSTm is internal to the game: reached by name.
+	static readonly Type Tm = typeof(GamePlay).Assembly.GetType("FPSTm");
+	static T Tm_<T>(string field) { return (T)Tm.GetField(field).GetValue(null); }
+
+	// Frames with the clock called each one, as the timers call it from Update.
+	static void Tick(float seconds)
+	{
+		for (int i = 0; i < Math.Round(seconds / EngineLoop.step); i++)
+		{
+			Fresh.Frames(1);
+			Tm.GetMethod("ProcessInUpdate").Invoke(null, null);
+		}
+	}
+
+	// FPSTm: it refreshes once a second to the whole seconds left, sets the flash mark at timeFlash left, passes
+	// the banner marks in order, flags time up past the time; a null schedule keeps the old, an empty one none.
+	[Fact]
+	public void ClockTicksOnceASecondAndPassesItsMarks()
+	{
+		Fresh.Launch("Menu");
+		Fresh.Frames(1);
+		MethodInfo settimer = Tm.GetMethod("settimer");
+		float start = Time.realtimeSinceStartup;
+		settimer.Invoke(null, new object[] { 20f, 5f, new[] { 12, 7 } });
+		Assert.Equal(20, Tm_<int>("secundes"));
+		Tick(0.9f);
+		Assert.Equal(20, Tm_<int>("secundes"));
+		int ticks = 0;
+		for (int i = 0; i < 300; i++)
+		{
+			float before = Tm_<float>("timeshow");
+			Tick(EngineLoop.step);
+			if (Tm_<float>("timeshow") != before) ticks++;
+			Assert.Equal((int)Math.Floor(Tm_<float>("timeshow")), Tm_<int>("secundes"));
+		}
+		// 10.9 s in: ten ticks (frames of 1/30 s may put one a frame late).
+		Assert.InRange(ticks, 9, 10);
+		Assert.Equal(1, Tm_<int>("BunnerTimeNow"));
+		Assert.False(Tm_<bool>("StartFlash"));
+		Tick(5.5f);
+		Assert.Equal(2, Tm_<int>("BunnerTimeNow"));
+		Assert.True(Tm_<bool>("StartFlash"));
+		// Up at the first tick past the time, the display left at 00:00; its callers stop calling it then.
+		for (int i = 0; i < 200 && !Tm_<bool>("timeisup"); i++) Tick(EngineLoop.step);
+		Assert.InRange(Time.realtimeSinceStartup - start, 20f, 21.1f);
+		Assert.Equal(0, Tm_<int>("minutes") * 60 + Tm_<int>("secundes"));
+		settimer.Invoke(null, new object[] { 30f, 5f, null });
+		Assert.Equal(2, Tm_<int>("BunnerTimeNow"));
+		settimer.Invoke(null, new object[] { 30f, 5f, new int[0] });
+		Tick(20);
+		Assert.Equal(0, Tm_<int>("BunnerTimeNow"));
+	}
+
+	// GamePlay.UnlockNextLevel at the last maze of a tier opens the next tier, whose first maze the menu enters;
+	// at the last maze of the game nothing more opens and the menu stays on the grid. Both keep the time.
+	[Fact]
+	public void WinAtTheLastMazeOfATierAndOfTheGame()
+	{
+		Enter("2,0,0", "Easy", "btn01cld", 1.2f);
+		Assert.Equal("Lab8x12", EngineLoop.level);
+		Manager().ForceWin();
+		Fresh.Frames(1);
+		Assert.Equal("MainLevel", EngineLoop.level);
+		Assert.Equal("2,1,0", ObscuredPrefs.GetString("Sublevel_Unlocked"));
+		Assert.StartsWith("-1,45,-1,", ObscuredPrefs.GetString("Times"));
+		// Medium's first maze, once its interstitial has timed out.
+		Game.Wait(5.5f);
+		Assert.Equal("Lab11x17", EngineLoop.level);
+		Enter("2,3,5", "Hard", "btn11cld", 4.5f);
+		Assert.Equal("Lab28x42", EngineLoop.level);
+		Manager().ForceWin();
+		Game.Wait(5);
+		Assert.Equal("MainLevel", EngineLoop.level);
+		Assert.Equal("2,3,5", ObscuredPrefs.GetString("Sublevel_Unlocked"));
+		Assert.Equal(150, LevelManagerNgui.LevelTimeRuntime[9]);
+		Assert.True(OnGrid());
+		Assert.Empty(EngineLoop.errors);
+	}
+}
