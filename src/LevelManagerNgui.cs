@@ -241,13 +241,13 @@ public class LevelManagerNgui : MonoBehaviour {
 		System.GC.Collect ();
 		//init Storedialog (choose nonios or ios)
 		StoreDialog_init ();
+		//static GamePlay class - just init static fields; first, as it sets the prefs key that the saved banner size is read with
+		GamePlay.init(this);
 		//NGUI _ Ajast labels
 		adjastLabels ();
 		Debug.Log ("LevelManagerNgui");
 		//keep the screen awake
 		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
-		//static GamePlay class - just init static fields
-		GamePlay.init(this);
 		GUI_Button = true;
 		//Ad_admob_init
 		if (!FPSTm.FULLVERSIONa) {
