@@ -100,7 +100,6 @@ namespace MazeHost
 		static void Main(string[] args)
 		{
 			Setup("playerprefs.json");
-			Debug.output = null;
 			EngineLoop.Load(args.Length > 0 ? args[0] : "loader");
 			EngineLoop.Frame();
 			Console.Write(Shown());
