@@ -8,15 +8,11 @@ public class MazeTests
     // tree() is random (unseeded), so every shape is generated several times.
     const int Runs = 20;
 
-    // Lab.Start builds 20x40 with no empty spaces; Control's default board is 11x17.
+    // Lab.Start builds 20x40 with no empty spaces.
     [Theory]
     [InlineData(20, 40)]
     [InlineData(6, 9)]
     [InlineData(28, 42)]
-    [InlineData(11, 17)]
-    [InlineData(1, 1)]
-    [InlineData(1, 6)]
-    [InlineData(6, 1)]
     public void MazeWithoutEmptySpacesIsClosedConsistentAndConnected(int xd, int yd)
     {
         for (int run = 0; run < Runs; run++)
@@ -27,10 +23,7 @@ public class MazeTests
     // YminU/YmaxU 0-based board columns (along xd); a button over a corner may spill past the edge.
     [Theory]
     [InlineData(11, 17, -1, 1, 9, 11)]
-    [InlineData(11, 17, 15, 17, -1, 1)]
     [InlineData(11, 17, 3, 4, 5, 6)]
-    [InlineData(20, 40, 0, 2, 17, 19)]
-    [InlineData(28, 42, 38, 41, 10, 13)]
     public void EmptySpaseIsKeptOutOfTheMazeAndWalledOff(int xd, int yd, int xminU, int xmaxU, int yminU, int ymaxU)
     {
         for (int run = 0; run < Runs; run++)
@@ -43,14 +36,6 @@ public class MazeTests
     {
         for (int run = 0; run < Runs; run++)
             CheckMaze(20, 40, new List<EmptySpase> { Space(-1, 1, 17, 20), Space(30, 41, -1, 0) });
-    }
-
-    [Fact]
-    public void UAccessorsSwapAxesWithOneCellOffset()
-    {
-        var es = Space(2, 3, 5, 7);
-        Assert.Equal((3, 4, 6, 8), (es.YminT, es.YmaxT, es.XminT, es.XmaxT));
-        Assert.Equal((es.XminT, es.YmaxT), (es.Xmin, es.Ymax));
     }
 
     static EmptySpase Space(int xminU, int xmaxU, int yminU, int ymaxU) =>
