@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using CodeStage.AntiCheat.ObscuredTypes;
 using MazeHost;
 using UnityEngine;
 
@@ -38,6 +39,17 @@ public static class Fresh
         Game.Setup(null);
         UnityEngine.Debug.output = null;
         EngineLoop.Load(scene);
+    }
+
+    // The menu started once (the prefs key set), then again on this saved progress.
+    public static void MenuWith(string unlocked, string times = null)
+    {
+        Launch();
+        Frames(3);
+        ObscuredPrefs.SetString("Sublevel_Unlocked", unlocked);
+        if (times != null) ObscuredPrefs.SetString("Times", times);
+        Application.LoadLevel("MainLevel");
+        Frames(2);
     }
 
     public static void Frames(int n)

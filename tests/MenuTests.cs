@@ -94,11 +94,7 @@ public class MenuTests
 	[Fact]
 	public void MazeLoadsAfterTheAdTimesOut()
 	{
-		Fresh.Launch();
-		Fresh.Frames(3);
-		ObscuredPrefs.SetString("Sublevel_Unlocked", "2,1,0");
-		Application.LoadLevel("MainLevel");
-		Fresh.Frames(2);
+		Fresh.MenuWith("2,1,0");
 		Game.Click("Medium");
 		Game.Wait(1);
 		Game.Click("btn00cld");

@@ -26,13 +26,11 @@ public class PlayTests
 	// From a fresh menu (with this progress saved, if any) into a maze: its tier, then its grid cell.
 	static void Enter(string progress, string tier, string cell, float wait)
 	{
-		Fresh.Launch();
-		Fresh.Frames(3);
-		if (progress != null)
+		if (progress != null) Fresh.MenuWith(progress);
+		else
 		{
-			ObscuredPrefs.SetString("Sublevel_Unlocked", progress);
-			Application.LoadLevel("MainLevel");
-			Fresh.Frames(2);
+			Fresh.Launch();
+			Fresh.Frames(3);
 		}
 		Game.Click(tier);
 		Game.Wait(1);

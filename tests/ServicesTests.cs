@@ -19,22 +19,11 @@ public class ServicesTests
 	// FPSTm's ad-free (a) and time-free (t) flags; the class is internal to the game.
 	static bool Free(string flag) { return (bool)typeof(GamePlay).Assembly.GetType("FPSTm").GetField("FULLVERSION" + flag).GetValue(null); }
 
-	// The menu started once (the prefs key set), then again on this saved progress.
-	static void MenuWith(string unlocked, string times = null)
-	{
-		Fresh.Launch();
-		Fresh.Frames(3);
-		ObscuredPrefs.SetString("Sublevel_Unlocked", unlocked);
-		if (times != null) ObscuredPrefs.SetString("Times", times);
-		Application.LoadLevel("MainLevel");
-		Fresh.Frames(2);
-	}
-
 	// Job 11: Lab6x9 finished; clicking it flashes the cut-back progress and asks; no keeps, yes cuts back and enters.
 	[Fact]
 	public void ReplayAsksThenCutsProgressBack()
 	{
-		MenuWith("2,0,0", "30");
+		Fresh.MenuWith("2,0,0", "30");
 		Game.Click("Easy");
 		Game.Wait(1);
 		Assert.False(Locked("btn01"));
@@ -66,7 +55,7 @@ public class ServicesTests
 	[Fact]
 	public void NewGameResetsProgress()
 	{
-		MenuWith("2,3,1", "30,40,50");
+		Fresh.MenuWith("2,3,1", "30,40,50");
 		LevelManagerNgui lm = Menu();
 		Assert.True(lm.twoway.activeSelf);
 		Assert.True(Game.Click("btnnewgame"));
@@ -91,7 +80,7 @@ public class ServicesTests
 	[Fact]
 	public void ExitAsksThenQuits()
 	{
-		MenuWith("2,0,0");
+		Fresh.MenuWith("2,0,0");
 		LevelManagerNgui lm = Menu();
 		Assert.True(Game.Click("btnexitmain"));
 		Assert.True(lm.ExitDialog.activeSelf);
@@ -202,7 +191,7 @@ public class ServicesTests
 	[Fact]
 	public void AdsFollowProgress()
 	{
-		MenuWith("2,1,0");
+		Fresh.MenuWith("2,1,0");
 		Assert.Empty(AndroidAds.instance.banners);
 		Game.Click("Medium");
 		Game.Wait(1);
