@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		internal static List<GameObject> objects = new List<GameObject>();
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-		static List<Object> doomed = new List<Object>();
 		static List<GameObject> building;
 		static HashSet<Collider> touching = new HashSet<Collider>();
 		internal static string pending;
@@ -72,8 +71,6 @@ namespace UnityEngine
 			foreach (Component c in live())
 				if (c.started) call(c, "OnGUI", null);
 			GUI.end();
-			foreach (Object o in doomed.ToArray()) remove(o);
-			doomed.Clear();
 			if (pending != null)
 			{
 				string name = pending;
@@ -132,12 +129,6 @@ namespace UnityEngine
 		internal static void destroy(Object o)
 		{
 			if ((object)o == null || o.destroyed) return;
-			remove(o);
-		}
-
-		static void remove(Object o)
-		{
-			if (o.destroyed) return;
 			var go = o as GameObject;
 			if (go == null)
 			{
@@ -145,7 +136,7 @@ namespace UnityEngine
 				call((Component)o, "OnDestroy", null);
 				return;
 			}
-			foreach (Transform t in go.transform.children.ToArray()) remove(t.gameObject);
+			foreach (Transform t in go.transform.children.ToArray()) destroy(t.gameObject);
 			go.destroyed = true;
 			foreach (Component c in go.components)
 			{
