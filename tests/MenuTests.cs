@@ -42,15 +42,16 @@ public class MenuTests
 		File.Delete(prefs);
 	}
 
-	// Job 2: a locked tier does nothing; Easy shows its open and locked mazes; btnback returns.
+	// Job 2: a locked tier can't be pressed; Easy shows its open and locked mazes; btnback returns.
 	[Fact]
 	public void TierOpensItsGrid()
 	{
 		Fresh.Launch();
 		Fresh.Frames(3);
 		LevelManagerNgui lm = Menu();
-		Assert.True(Game.Click("Medium"));
-		Game.Wait(1);
+		// A locked tier's button is off: it can't be pressed.
+		Assert.False(Game.Click("Medium"));
+		Assert.DoesNotContain("button Medium", Game.Shown());
 		Assert.Equal(ChooseLevel.Level, LevelManagerNgui.currentChoose);
 		Assert.True(lm.MainMenu.transform.position == lm.MainPlace.transform.position);
 
@@ -81,6 +82,7 @@ public class MenuTests
 		Fresh.Launch();
 		Fresh.Frames(3);
 		Game.Click("Easy");
+		Game.Wait(1);
 		Assert.True(Game.Click("btn00cld"));
 		Assert.Equal("loading", GameObject.Find("btn00_").GetComponentInChildren<UILabel>().text);
 		Game.Wait(0.9f);

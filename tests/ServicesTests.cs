@@ -176,6 +176,9 @@ public class ServicesTests
 		ObscuredPrefs.SetString("Sublevel_Unlocked", "2,1,0");
 		Application.LoadLevel("MainLevel");
 		Fresh.Frames(2);
+		// The menu comes back on the Easy grid: back to the tiers, then Medium's first maze.
+		Game.Click("btnback");
+		Game.Wait(1);
 		Game.Click("Medium");
 		Game.Wait(1);
 		Game.Click("btn00cld");
@@ -238,6 +241,7 @@ public class ServicesTests
 			Assert.Equal(40, GameObject.Find("Easy").GetComponentInChildren<UILabel>().fontSize);
 			Assert.Equal(50, GameObject.Find("btn00").GetComponentInChildren<UILabel>().fontSize);
 			Game.Click("Easy");
+			Game.Wait(1);
 			Game.Click("btn00cld");
 			Assert.Equal(25, GameObject.Find("btn00_").GetComponentInChildren<UILabel>().fontSize);
 			Game.Wait(1.2f);
