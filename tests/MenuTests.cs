@@ -29,7 +29,8 @@ public class MenuTests
 		Assert.False(Fresh.Find<UIButton>("Hard").enabled);
 		Assert.True(lm.oneway.activeSelf);
 		Assert.False(lm.twoway.activeSelf);
-		string saved = PlayerPrefs.GetString("Matirials");
+		string saved = ObscuredPrefs.GetString("Matirials");
+		Assert.NotEqual("", saved);
 		int[] order = GamePlay.NomMaterials;
 		Assert.Equal(10, order.Length);
 
@@ -37,7 +38,7 @@ public class MenuTests
 		Fresh.Launch();
 		PlayerPrefs.file = prefs;
 		Fresh.Frames(3);
-		Assert.Equal(saved, PlayerPrefs.GetString("Matirials"));
+		Assert.Equal(saved, ObscuredPrefs.GetString("Matirials"));
 		Assert.Equal(order, GamePlay.NomMaterials);
 		File.Delete(prefs);
 	}

@@ -1,4 +1,4 @@
-// Stand-in for Anti-Cheat Toolkit's ObscuredPrefs: strings kept in PlayerPrefs XOR-ed with the crypto key, base64, with a check.
+// Stand-in for Anti-Cheat Toolkit's ObscuredPrefs: strings kept in PlayerPrefs, key and value XOR-ed with the crypto key, base64, with a check.
 using System.Text;
 using UnityEngine;
 
@@ -19,14 +19,14 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			byte[] data = new byte[plain.Length + 4];
 			Xor(plain).CopyTo(data, 0);
 			System.BitConverter.GetBytes(Check(plain)).CopyTo(data, plain.Length);
-			PlayerPrefs.SetString(key, System.Convert.ToBase64String(data));
+			PlayerPrefs.SetString(Key(key), System.Convert.ToBase64String(data));
 		}
 
 		/// <summary>The value, or "" when there is none or it does not read back with the current key.</summary>
 		public static string GetString(string key)
 		{
 			byte[] data;
-			try { data = System.Convert.FromBase64String(PlayerPrefs.GetString(key)); }
+			try { data = System.Convert.FromBase64String(PlayerPrefs.GetString(Key(key))); }
 			catch (System.FormatException) { return ""; }
 			if (data.Length < 4) return "";
 			byte[] plain = new byte[data.Length - 4];
@@ -35,6 +35,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			if (System.BitConverter.ToUInt32(data, plain.Length) != Check(plain)) return "";
 			return Encoding.UTF8.GetString(plain);
 		}
+
+		// The key is obscured too, so a plain PlayerPrefs key of the same name is another value.
+		static string Key(string key) { return System.Convert.ToBase64String(Xor(Encoding.UTF8.GetBytes(key))); }
 
 		static byte[] Xor(byte[] bytes)
 		{
