@@ -25,9 +25,19 @@ namespace MazeHost
 			if (m.Success) { LabScene.Build(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value), name); return true; }
 			switch (name)
 			{
-			case "loader": Make.Add<loader>(Make.Obj("loader")); return true;
+			case "loader":
+				Make.Add<loader>(Make.Obj("loader"));
+				// The splash: its NGUI root, fitted to the logo (a blank placeholder of its size).
+				GameObject root = Make.Obj("UI Root");
+				Make.Add<UIRoot>(root);
+				GameObject logo = Make.Obj("Logo", root);
+				Make.Add<UISprite>(logo).SetDimensions(1024, 512);
+				Make.Add<FullScreenReSizer>(logo).UIroot = root;
+				return true;
 			case "MainLevel": MainLevelScene.Build(); return true;
 			case "Menu": Make.Add<Menu>(Make.Obj("Menu")); return true;
+			case "MkTexture": LabScene.BuildTexture(); return true;
+			case "DesignPhoto": LabScene.BuildDesignPhoto(); return true;
 			}
 			return false;
 		}

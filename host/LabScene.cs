@@ -1,4 +1,5 @@
-// The maze scenes Lab{X}x{Y}: the camera, Control with its prefabs and baker, the level manager with its NGUI timer, dialogs and buttons.
+// The maze scenes Lab{X}x{Y}: the camera, Control with its prefabs and baker, the level manager with its NGUI timer, dialogs and buttons;
+// and the picture boards MkTexture and DesignPhoto, with the same prefabs.
 using System;
 using UnityEngine;
 
@@ -32,13 +33,15 @@ namespace MazeHost
 			LevelManager lm = Make.Add<LevelManager>(lmGo);
 
 			// The NGUI root: the menu button, the timer, the win label, the dialogs and the banner placeholder.
-			GameObject root = Make.Obj("UI Root");
+			// It stands apart from the board, as in the UI camera's space, so no button's collider meets the ball.
+			GameObject root = Make.Obj("UI Root", null, 0, 1000);
 			Make.Add<UIRoot>(root);
 			lm.Buttons = root;
-			lm.Menu = Make.Obj("Menu", root);
-			Make.Add<BoxCollider>(lm.Menu);
-			Make.Add<UISprite>(lm.Menu);
-			Make.Add<Wired>(lm.Menu).onClick = lm.MenuDialog;
+			lm.Menu = Wire("Menu", root, lm.MenuDialog);
+			// The background carousel's buttons.
+			Wire("ForceLeft", root, lm.ForceLeft, 400, -300);
+			Wire("ForceRight", root, lm.ForceRight, 500, -300);
+			Wire("ForceDown", root, lm.ForceDown, 600, -300);
 
 			GameObject loose = lm.LooseDialog = Make.Obj("LooseDialog", root);
 			lm.ButtonRetry = Button("retry", loose, lmGo, "Retry");
@@ -101,23 +104,60 @@ namespace MazeHost
 			Make.Add<Renderer>(mb);
 
 			// The prefabs that Control instantiates.
+			control.Base = Cell<Cell>();
+			control.Floor = Floor();
+			control.Ball = Ball();
+			control.Win = Goal("Win");
+			control.Winold = Goal("Winold");
+		}
+
+		// The texture board: MkTextureControl with the maze's cell, floor and ball, and its floor texture.
+		public static void BuildTexture()
+		{
+			MkTextureControl t = Make.Add<MkTextureControl>(Make.Obj("MkTexture"));
+			t.Base = Cell<Cell>();
+			t.Floor = Floor();
+			t.Ball = Ball();
+			t.mat = new Material { name = "texture" };
+		}
+
+		// The design photo board: DesignPhotoControl with a cell that is a DesignPhotoCell, and the maze's other prefabs.
+		public static void BuildDesignPhoto()
+		{
+			DesignPhotoControl d = Make.Add<DesignPhotoControl>(Make.Obj("DesignPhoto"));
+			d.Base = Cell<DesignPhotoCell>();
+			d.Floor = Floor();
+			d.Ball = Ball();
+			d.Win = Goal("Win");
+			d.Winold = Goal("Winold");
+		}
+
+		// A cell prefab: its plane and the two walls.
+		static GameObject Cell<T>() where T : DesignPhotoCell
+		{
 			Mesh quad = Quad();
 			GameObject cell = Make.Obj("Cell");
-			Cell c = Make.Add<Cell>(cell);
+			T c = Make.Add<T>(cell);
 			c.plane = Make.Obj("plane", cell);
 			c.plane.SetActive(false);
 			// Cells stand turned by 180 degrees: WoodL closes the cell's side of higher x, WoodT its side of lower z.
 			c.WoodL = Wall("WoodL", cell, -0.5f, 0, quad);
 			c.WoodT = Wall("WoodT", cell, 0, 0.5f, quad);
-			control.Base = EngineLoop.Prefab(cell);
+			return EngineLoop.Prefab(cell);
+		}
 
+		static GameObject Floor()
+		{
 			GameObject floor = Make.Obj("Floor");
 			Floor f = Make.Add<Floor>(floor);
 			f.plane = Make.Obj("plane", floor);
 			Make.Add<Renderer>(f.plane);
 			f.materials = Mats("floor");
-			control.Floor = EngineLoop.Prefab(floor);
+			return EngineLoop.Prefab(floor);
+		}
 
+		static GameObject Ball()
+		{
 			GameObject ball = Make.Obj("Ball");
 			ball.tag = "Player";
 			Player pl = Make.Add<Player>(ball);
@@ -126,15 +166,23 @@ namespace MazeHost
 			Make.Add<AudioSource>(ball);
 			Make.Add<Renderer>(ball);
 			pl.materials = Mats("ball");
-			// Any speed: Control scales it to the ball's size.
+			// Any speed: the boards scale it to the ball's size.
 			pl.speed = 1000;
 			pl.mesh = Make.Obj("mesh", ball);
 			Make.Add<Renderer>(pl.mesh);
 			pl.audioHitHole = new AudioClip { name = "hole" };
 			pl.audioHitWall = new AudioClip { name = "wall" };
-			control.Ball = EngineLoop.Prefab(ball);
-			control.Win = Goal("Win");
-			control.Winold = Goal("Winold");
+			return EngineLoop.Prefab(ball);
+		}
+
+		// A button of the scene, its click event wired in the editor.
+		static GameObject Wire(string name, GameObject parent, Action onClick, float x = 0, float y = 0)
+		{
+			GameObject b = Make.Obj(name, parent, x, y);
+			Make.Add<BoxCollider>(b);
+			Make.Add<UISprite>(b);
+			Make.Add<Wired>(b).onClick = onClick;
+			return b;
 		}
 
 		// A button of the level manager with its caption.
@@ -177,9 +225,11 @@ namespace MazeHost
 		static GameObject Wall(string name, GameObject cell, float x, float z, Mesh quad)
 		{
 			GameObject w = Make.Obj(name, cell, x, 0, z);
-			Make.Add<BoxCollider>(w);
+			BoxCollider box = Make.Add<BoxCollider>(w);
 			Wood wood = Make.Add<Wood>(w);
 			wood.left = name == "WoodL";
+			// A thin slab along the side that it closes, as tall as the goal's box.
+			box.size = wood.left ? new Vector3(0.1f, 3, 1) : new Vector3(1, 3, 0.1f);
 			wood.materials = Mats("wall");
 			wood.plane = Make.Obj("Plane", w);
 			if (wood.left) wood.plane.transform.localRotation = Quaternion.Euler(0, 90, 0);

@@ -105,7 +105,10 @@ namespace MazeHost
 			GameObject cell = Sprite("btn" + rc, container, (c - 1) * 240, (0.5f - r) * 240);
 			UISprite size = cell.GetComponent<UISprite>();
 			size.width = size.height = 200;
-			Make.Add<UIButton>(Make.Button("btn" + rc + "cld", cell, m));
+			// The clickable child takes the cell sprite's size for its collider.
+			GameObject click = Make.Button("btn" + rc + "cld", cell, m);
+			Make.Add<UIButton>(click);
+			Make.Add<ColBoxResize>(click);
 			Make.Label("Label", cell, "Cells");
 			Sprite("fon" + rc, cell);
 			Sprite("Lock", cell);

@@ -21,56 +21,42 @@ public class ExtrasTests
         Assert.NotNull(GameObject.Find("Control"));
     }
 
+    // Job 24: the loader's root fits its logo to the screen; a grid cell's collider takes the cell sprite's size, once.
     [Fact]
     public void UiHelpersFitColliderOnceAndRootToTheLogo()
     {
-        Fresh.Launch("Menu");
-        GameObject parent = Make.Obj("widget");
-        UIWidget w = Make.Add<UIWidget>(parent);
-        w.SetDimensions(200, 80);
-        GameObject child = Make.Obj("collider", parent);
-        BoxCollider box = Make.Add<BoxCollider>(child);
-        Make.Add<ColBoxResize>(child);
+        Fresh.Launch();
+        UIRoot root = Fresh.Find<UIRoot>("UI Root");
+        Fresh.Frames(3);
+        // The 1024 x 512 logo: 512 high fits a 1280 x 720 screen before its width does (576).
+        Assert.Equal(512, root.manualHeight);
+        Game.Click("Easy");
+        Game.Wait(1);
+        UISprite cell = Fresh.Find<UISprite>("btn00");
+        BoxCollider box = Fresh.Find<BoxCollider>("btn00cld");
+        Assert.Equal(new Vector3(cell.width, cell.height, 1), box.size);
+        Vector3 first = box.size;
+        cell.SetDimensions(cell.width + 100, cell.height + 10);
         Fresh.Frames(1);
-        Assert.Equal(new Vector3(200, 80, 1), box.size);
-        w.SetDimensions(300, 90);
-        Fresh.Frames(1);
-        Assert.Equal(new Vector3(200, 80, 1), box.size);
-
-        GameObject root = Make.Obj("root");
-        UIRoot ui = Make.Add<UIRoot>(root);
-        GameObject logo = Make.Obj("logo");
-        Make.Add<UIWidget>(logo).SetDimensions(1000, 500);
-        Make.Add<FullScreenReSizer>(logo).UIroot = root;
-        Fresh.Frames(1);
-        Assert.Equal(500, ui.manualHeight);
-        Make.Add<UIWidget>(Make.Obj("tall")).SetDimensions(800, 900);
-        GameObject tall = GameObject.Find("tall");
-        Make.Add<FullScreenReSizer>(tall).UIroot = root;
-        Fresh.Frames(1);
-        Assert.Equal(450, ui.manualHeight);
+        Assert.Equal(first, box.size);
     }
 
-    // The root objects that a board made since the snapshot, by their component of type T exactly (a Cell is a DesignPhotoCell too).
-    static List<T> Made<T>(HashSet<GameObject> before) where T : Component
+    // The root objects of the scene by their component of type T exactly (a Cell is a DesignPhotoCell too).
+    static List<T> Roots<T>() where T : Component
     {
-        return EngineLoop.all.Where(g => !before.Contains(g) && g.transform.parent == null)
+        return EngineLoop.all.Where(g => g.transform.parent == null)
             .Select(g => g.GetComponent(typeof(T).Name) as T).Where(t => t != null).ToList();
     }
 
+    // Job 20.
     [Fact]
     public void TextureBoardLaysTheMazeWithRandomOuterWallsAndAHiddenBall()
     {
-        Fresh.Launch("Lab6x9");
-        Fresh.Frames(1);
-        Control c = Fresh.Find<Control>("Control");
-        var before = new HashSet<GameObject>(EngineLoop.all);
-        MkTextureControl t = Make.Add<MkTextureControl>(Make.Obj("Texture"));
-        t.Base = c.Base; t.Floor = c.Floor; t.Ball = c.Ball;
-        t.mat = new Material { name = "texture" };
+        Fresh.Launch("MkTexture");
         Fresh.Frames(1);
         Assert.Empty(EngineLoop.errors);
-        List<Cell> cells = Made<Cell>(before);
+        MkTextureControl t = Fresh.Find<MkTextureControl>("MkTexture");
+        List<Cell> cells = Roots<Cell>();
         Assert.Equal(11 * 17, cells.Count);
         var outer = new List<bool>();
         foreach (Cell cell in cells)
@@ -84,27 +70,18 @@ public class ExtrasTests
         // 28 outer walls at random: the maze alone would close them all.
         Assert.Contains(true, outer);
         Assert.Contains(false, outer);
-        Assert.Same(t.mat, Made<Floor>(before).Single().plane.GetComponent<Renderer>().material);
-        Assert.False(Made<Player>(before).Single().gameObject.activeSelf);
+        Assert.Same(t.mat, Roots<Floor>().Single().plane.GetComponent<Renderer>().material);
+        Assert.False(Roots<Player>().Single().gameObject.activeSelf);
     }
 
+    // Job 21.
     [Fact]
     public void DesignPhotoBoardLaysTheTrimmedMazeWithGoalAndADisabledBall()
     {
-        Fresh.Launch("Lab6x9");
-        Fresh.Frames(1);
-        Control c = Fresh.Find<Control>("Control");
-        GameObject copy = (GameObject)Object.Instantiate(c.Base, Vector3.zero, Quaternion.identity);
-        Cell shape = copy.GetComponent<Cell>();
-        DesignPhotoCell pc = Make.Add<DesignPhotoCell>(copy);
-        pc.plane = shape.plane; pc.WoodL = shape.WoodL; pc.WoodT = shape.WoodT;
-        GameObject prefab = EngineLoop.Prefab(copy);
-        var before = new HashSet<GameObject>(EngineLoop.all);
-        DesignPhotoControl d = Make.Add<DesignPhotoControl>(Make.Obj("Photo"));
-        d.Base = prefab; d.Floor = c.Floor; d.Ball = c.Ball; d.Win = c.Win; d.Winold = c.Winold;
+        Fresh.Launch("DesignPhoto");
         Fresh.Frames(1);
         Assert.Empty(EngineLoop.errors);
-        List<DesignPhotoCell> cells = Made<DesignPhotoCell>(before);
+        List<DesignPhotoCell> cells = Roots<DesignPhotoCell>();
         Assert.Equal(12 * 18, cells.Count);
         var lab = (Labirint)typeof(DesignPhotoControl).GetField("lab", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         foreach (DesignPhotoCell cell in cells)
@@ -114,10 +91,10 @@ public class ExtrasTests
             Assert.Equal(cell.yc < 17 && m.xlEdgeLeft != 0, cell.WoodT.activeSelf);
             if (cell.xc == 11 || cell.yc == 17) Assert.False(cell.plane.activeSelf);
         }
-        Floor floor = Made<Floor>(before).Single();
+        Floor floor = Roots<Floor>().Single();
         Assert.Equal(new Vector3(0, -1, 0), floor.transform.position);
         Assert.NotNull(floor.plane.GetComponent<Renderer>().material);
-        Player ball = Made<Player>(before).Single();
+        Player ball = Roots<Player>().Single();
         Assert.Equal("Winold(Clone)", ball.winwin.name);
         Assert.Equal(new Vector3(8, 0, -5), ball.winwin.transform.position);
         Assert.False(ball.enabled);

@@ -18,8 +18,8 @@ public class PlayTests
 	static bool OnGrid() { var m = Fresh.Find<LevelManagerNgui>("LevelManagerNgui"); return m.SubMenu.transform.position == m.MainPlace.transform.position; }
 	// A fresh launch of the first maze, built and timed.
 	static void Maze() { Fresh.Launch("Lab6x9"); Fresh.Frames(2); }
-	// The x speed the ball gains over one frame.
-	static float Push(Player p) { float v = Velocity(p).x; Fresh.Frames(1); return Velocity(p).x - v; }
+	// The z speed the ball gains over one frame.
+	static float Push(Player p) { float v = Velocity(p).z; Fresh.Frames(1); return Velocity(p).z - v; }
 	// The seconds of a "TIME mm:ss" text.
 	static int Seconds(string time) { return int.Parse(time.Substring(5, 2)) * 60 + int.Parse(time.Substring(8, 2)); }
 
@@ -46,37 +46,46 @@ public class PlayTests
 		Assert.False(On(lm.ButtonContinue));
 	}
 
-	// Job 6: tilt pushes the ball; a touched wall damps the push toward it, which recovers over dtime;
-	// a ball past the edge is put back on the centre of its nearest cell and stopped.
+	// Job 6: tilt pushes the ball; rolled into a wall it stops there and the wall sounds; the push toward the wall is
+	// damped while they touch and recovers over dtime once it has left; a ball past the edge is put back on the
+	// centre of its nearest cell and stopped.
 	[Fact]
 	public void TiltSteersTheBallDampedByWallsAndKeptOnTheBoard()
 	{
 		Maze();
 		Player ball = Ball();
-		// A full push is speed*3 over a frame, 0.02 of it a step: 0.55 a frame at a tilt of 0.1.
-		Game.Run("tilt 0.1 0");
+		Rigidbody body = ball.GetComponent<Rigidbody>();
+		// A full push is speed*3 over a frame, 0.02 of it a step: 2.75 a frame at a tilt of 0.5, here up (z).
+		Game.Run("tilt 0 0.5");
 		Vector3 at = ball.transform.position;
-		Assert.Equal(0.55f, Push(ball), 4);
-		Assert.True(ball.transform.position.x > at.x);
-		// The wall of the ball's cell ahead of it (higher x) touches it: pushing on is damped, pulling back is not.
-		Cell cell = EngineLoop.all.Select(g => g.GetComponent<Cell>()).First(c => c != null && c.xc == 5 && c.yc == 8);
-		Assert.True(cell.WoodL.transform.position.x > ball.transform.position.x);
-		var touch = new Collision(ball.gameObject, Vector3.zero);
-		cell.WoodL.SendMessage("OnCollisionEnter", touch);
-		Assert.Equal(0.55f * ball.koeff, Push(ball), 4);
-		Input.acceleration = new Vector3(-0.1f, 0, 0);
-		Assert.Equal(-0.55f, Push(ball), 4);
-		// Off the wall the push recovers: about halfway after dtime/2, whole after dtime.
-		Input.acceleration = new Vector3(0.1f, 0, 0);
-		cell.WoodL.SendMessage("OnCollisionExit", touch);
-		Game.Wait(ball.dtime / 2);
-		Assert.InRange(Push(ball) / 0.55f, 0.5f, 0.6f);
+		Assert.Equal(2.75f, Push(ball), 4);
+		Assert.True(ball.transform.position.z > at.z);
+		// Up from the top-left cell stands the board's top wall (z 5.5, a tenth of a cell thick).
+		Game.Wait(0.3f);
+		Assert.Equal(5.5f - 11f / 6 * 0.05f - ball.scale / 2, ball.transform.position.z, 3);
+		Assert.Equal(-1, ball.UpDown);
+		Assert.Contains(ball.audioHitWall, ball.GetComponent<AudioSource>().played);
+		// At the wall each frame's push toward it is damped (the wall takes what was left), pulling back is not.
+		Fresh.Frames(1);
+		Assert.Equal(2.75f * ball.koeff, Velocity(ball).z, 4);
+		Input.acceleration = new Vector3(0, -0.5f, 0);
+		Fresh.Frames(2);
+		Assert.Equal(-5.5f, Velocity(ball).z, 4);
+		Assert.Equal(0, ball.UpDown);
+		// Off the wall (held still) the push recovers: about halfway after dtime/2, whole after dtime.
+		Action still = () => { body.velocity = Vector3.zero; Input.acceleration = Vector3.zero; };
+		still();
+		Game.Wait(ball.dtime / 2 - 2 * EngineLoop.step);
+		Input.acceleration = new Vector3(0, 0.5f, 0);
+		Assert.InRange(Push(ball) / 2.75f, 0.5f, 0.6f);
+		still();
 		Game.Wait(ball.dtime / 2 + 0.1f);
-		Assert.Equal(0.55f, Push(ball), 4);
+		Input.acceleration = new Vector3(0, 0.5f, 0);
+		Assert.Equal(2.75f, Push(ball), 4);
 		// Past the -x edge at z 3.0 (cell 4 spans 1.83 to 3.67 in z): back on the centre of cell (4, 0), stopped.
 		Input.acceleration = Vector3.zero;
 		ball.transform.position = new Vector3(-8.6f, 0, 3.0f);
-		ball.GetComponent<Rigidbody>().velocity = new Vector3(-3, 0, 0);
+		body.velocity = new Vector3(-3, 0, 0);
 		Fresh.Frames(1);
 		Assert.Equal(-8.5f + 17f / 9 * 0.5f, ball.transform.position.x, 4);
 		Assert.Equal(-5.5f + 11f / 6 * 4.5f, ball.transform.position.z, 4);
@@ -84,14 +93,35 @@ public class PlayTests
 		Assert.Empty(EngineLoop.errors);
 	}
 
-	// Job 7: tilted into the goal's corner the ball wins; the win label plays, the next maze opens, the time is
-	// kept, progress is saved, and the menu comes back and enters the next maze by itself.
+	// The ball put, still, on the centre of a cell.
+	static void Put(Player ball, Cell cell)
+	{
+		ball.transform.position = new Vector3(cell.transform.position.x, 0, cell.transform.position.z);
+		ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
+	}
+
+	// Job 7: tilted across a closed wall the ball stays at it; through the goal's open side it reaches the goal and
+	// wins; the win label plays, the next maze opens, the time is kept, progress is saved, and the menu comes back
+	// and enters the next maze by itself.
 	[Fact]
 	public void BallAtTheGoalWinsAndTheMenuEntersTheNextMaze()
 	{
 		Enter(null, "Easy", "btn00cld", 3.2f);
 		Player ball = Ball();
-		Game.Run("tilt 1 -0.6");
+		Cell[] cells = EngineLoop.all.Select(g => g.GetComponent<Cell>()).Where(c => c != null).ToArray();
+		Func<int, int, Cell> at = (i, j) => cells.Single(c => c.xc == i && c.yc == j);
+		// A cell of the board whose right side (WoodL) is closed: tilted hard right, the ball stops at that wall.
+		Cell shut = cells.First(c => c.xc < 6 && c.yc > 0 && c.WoodL.activeSelf);
+		Put(ball, shut);
+		Game.Run("tilt 1 0");
+		Game.Wait(1);
+		Assert.Equal(17f / 9 * 0.05f + ball.scale / 2, shut.WoodL.transform.position.x - ball.transform.position.x, 3);
+		Assert.False(ball.win);
+		// The goal's cell (0, 0) is open to its left neighbour (0, 1) or to the one above (1, 0): from there, toward it.
+		bool left = !at(0, 1).WoodL.activeSelf;
+		Assert.True(left || !at(1, 0).WoodT.activeSelf);
+		Put(ball, left ? at(0, 1) : at(1, 0));
+		Game.Run(left ? "tilt 1 0" : "tilt 0 -1");
 		string kept = null;
 		for (int i = 0; i < 60 && !ball.win; i++)
 		{
@@ -170,7 +200,7 @@ public class PlayTests
 		LevelManager lm = Manager();
 		Player ball = Ball();
 		Game.Run("tilt 0.1 0");
-		Game.Wait(2);
+		Fresh.Frames(2);
 		Vector3 v = Velocity(ball);
 		Assert.True(Game.Click("Menu"));
 		Assert.Equal(Vector3.zero, Velocity(ball));
@@ -207,7 +237,6 @@ public class PlayTests
 	public void BackgroundCarouselStepsAndWraps()
 	{
 		Maze();
-		LevelManager lm = Manager();
 		Transform bg = GameObject.Find("bckgrnd").transform;
 		UISprite[] both = { bg.FindChild("BackGround").GetComponent<UISprite>(), bg.FindChild("BackGround1").GetComponent<UISprite>() };
 		// Only the one shown is active, with its sprite.
@@ -216,15 +245,16 @@ public class PlayTests
 			Assert.Equal(new[] { k == 0, k == 1 }, both.Select(b => b.gameObject.activeSelf));
 			Assert.Equal(sprite, both[k].spriteName);
 		};
-		// The sprite list: 1, 5, ..., 33 on BackGround, then 38, ..., 49 on BackGround1.
-		lm.ForceRight();
+		// The sprite list: 1, 5, ..., 33 on BackGround, then 38, ..., 49 on BackGround1; each step logs its index.
+		Assert.True(Game.Click("ForceRight"));
 		shows(0, "05_main");
-		lm.ForceLeft();
-		lm.ForceLeft();
+		Assert.Equal("1", UnityEngine.Debug.lines.Last());
+		Game.Click("ForceLeft");
+		Game.Click("ForceLeft");
 		shows(1, "49_main");
-		lm.ForceRight();
+		Game.Click("ForceRight");
 		shows(0, "01_main");
-		lm.ForceDown();
+		Game.Click("ForceDown");
 		Assert.Equal("0", cosoleData.lines.Last());
 		Assert.Empty(EngineLoop.errors);
 	}

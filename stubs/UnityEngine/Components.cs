@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's built-in components and assets: no rendering, sound or physics engine, only their state.
+// Stand-in for UnityEngine's built-in components and assets: no rendering or sound, only their state; boxes for the plain physics.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -43,6 +43,33 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
+
+		// How far a sphere reaches into this box, turned and scaled with its object, and the way out of it;
+		// false when they are apart (a touch within a thousandth still counts).
+		internal bool touch(Vector3 centre, float r, out Vector3 normal, out float depth)
+		{
+			Vector3 s = Vector3.Scale(transform.lossyScale, size);
+			Vector3 half = new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z)) * 0.5f;
+			Quaternion rot = transform.rotation;
+			Vector3 d = Quaternion.Inverse(rot) * (centre - transform.position);
+			Vector3 q = new Vector3(System.Math.Clamp(d.x, -half.x, half.x), System.Math.Clamp(d.y, -half.y, half.y), System.Math.Clamp(d.z, -half.z, half.z));
+			Vector3 off = d - q;
+			float dist = off.magnitude;
+			if (dist > 0)
+			{
+				normal = rot * (off * (1 / dist));
+				depth = r - dist;
+				return depth > -0.001f;
+			}
+			// The centre inside: out through the nearest face.
+			Vector3 p = new Vector3(half.x - System.Math.Abs(d.x), half.y - System.Math.Abs(d.y), half.z - System.Math.Abs(d.z));
+			if (p.x <= p.y && p.x <= p.z) { normal = new Vector3(Mathf.Sign(d.x), 0, 0); depth = p.x; }
+			else if (p.y <= p.z) { normal = new Vector3(0, Mathf.Sign(d.y), 0); depth = p.y; }
+			else { normal = new Vector3(0, 0, Mathf.Sign(d.z)); depth = p.z; }
+			normal = rot * normal;
+			depth += r;
+			return true;
+		}
 	}
 
 	public class Rigidbody : Component
@@ -54,7 +81,7 @@ namespace UnityEngine
 		public void AddForce(Vector3 force) { velocity = velocity + force * 0.02f; }
 	}
 
-	// What the physics engine hands to OnCollisionEnter/Exit; tests send it as the physics would.
+	// What the physics hands to OnCollisionEnter/Exit: the other object and the velocity at the contact.
 	public class Collision
 	{
 		public GameObject gameObject;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: the scene's objects, the messages sent to scripts, frames and level loads.
+// Stand-in for Unity's player loop: the scene's objects, the messages sent to scripts, frames, level loads and plain physics.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -11,6 +11,8 @@ namespace UnityEngine
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static List<GameObject> building;
 		static HashSet<Collider> touching = new HashSet<Collider>();
+		// Each body's collider with the boxes that it touches.
+		static HashSet<KeyValuePair<Collider, BoxCollider>> contacts = new HashSet<KeyValuePair<Collider, BoxCollider>>();
 		internal static string pending;
 
 		// Set by the host: builds the scene of that name and answers false when it has none.
@@ -169,16 +171,23 @@ namespace UnityEngine
 			}
 		}
 
-		// No physics engine: bodies move by their velocity, and triggers are boxes of the root objects.
+		// Plain physics: bodies move by their velocity and stop at the solid boxes; triggers are boxes of the root objects.
 		static void physics()
 		{
+			var boxes = new List<BoxCollider>();
+			foreach (GameObject go in objects)
+			{
+				BoxCollider box = go.GetComponent<BoxCollider>();
+				if (box != null && box.enabled && !box.isTrigger && go.activeInHierarchy) boxes.Add(box);
+			}
+			var met = new HashSet<KeyValuePair<Collider, BoxCollider>>();
 			var now = new HashSet<Collider>();
 			foreach (GameObject go in objects.ToArray())
 			{
 				var body = go.GetComponent<Rigidbody>();
 				if (body == null || !go.activeInHierarchy) continue;
-				go.transform.position = go.transform.position + body.velocity * step;
 				Collider mine = go.GetComponent<Collider>();
+				move(body, mine, boxes, met);
 				foreach (GameObject other in objects.ToArray())
 				{
 					Collider trig = other.GetComponent<Collider>();
@@ -195,6 +204,50 @@ namespace UnityEngine
 					foreach (GameObject go in objects.ToArray())
 						if (go.GetComponent<Rigidbody>() != null) go.SendMessage("OnTriggerExit", c);
 			touching = now;
+			// A contact that ended this frame.
+			foreach (var c in contacts)
+				if (!met.Contains(c) && c.Key != null && c.Value != null)
+				{
+					var v = c.Key.GetComponent<Rigidbody>().velocity;
+					c.Key.SendMessage("OnCollisionExit", new Collision(c.Value.gameObject, v));
+					c.Value.SendMessage("OnCollisionExit", new Collision(c.Key.gameObject, v));
+				}
+			contacts = met;
+		}
+
+		// A body's collider is a sphere half its world x scale across. It moves in steps of at most a quarter of
+		// its width, so it can't pass a wall; from each box that it enters it is pushed out along the contact
+		// normal and loses the velocity that goes into the box. A new contact sends OnCollisionEnter to both.
+		static void move(Rigidbody body, Collider mine, List<BoxCollider> boxes, HashSet<KeyValuePair<Collider, BoxCollider>> met)
+		{
+			Transform t = body.transform;
+			float r = Math.Abs(t.lossyScale.x) / 2;
+			bool solid = mine != null && mine.enabled && !mine.isTrigger && r > 0;
+			int n = solid ? Math.Max(1, (int)Math.Ceiling(body.velocity.magnitude * step / (r / 2))) : 1;
+			for (int i = 0; i < n; i++)
+			{
+				t.position = t.position + body.velocity * (step / n);
+				if (!solid) continue;
+				foreach (BoxCollider box in boxes)
+				{
+					Vector3 normal;
+					float depth;
+					if (box.gameObject == body.gameObject || !box.touch(t.position, r, out normal, out depth)) continue;
+					var key = new KeyValuePair<Collider, BoxCollider>(mine, box);
+					Vector3 v = body.velocity;
+					if (depth > 0)
+					{
+						t.position = t.position + normal * depth;
+						float into = v.x * normal.x + v.y * normal.y + v.z * normal.z;
+						if (into < 0) body.velocity = v - normal * into;
+					}
+					if (met.Add(key) && !contacts.Contains(key))
+					{
+						body.SendMessage("OnCollisionEnter", new Collision(box.gameObject, v));
+						box.SendMessage("OnCollisionEnter", new Collision(body.gameObject, v));
+					}
+				}
+			}
 		}
 	}
 
