@@ -30,13 +30,19 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 
-		// Whether a point lies in the collider's box: its object's scale, or the box's size in it.
-		internal bool contains(Vector3 p)
+		// Half the collider's box on each axis: its object's scale, or the box's size in it.
+		internal Vector3 half()
 		{
 			Vector3 size = Vector3.Scale(transform.lossyScale, this is BoxCollider ? ((BoxCollider)this).size : Vector3.one);
+			return new Vector3(System.Math.Abs(size.x), System.Math.Abs(size.y), System.Math.Abs(size.z)) * 0.5f;
+		}
+
+		// Whether a point lies in the collider's box.
+		internal bool contains(Vector3 p)
+		{
+			Vector3 h = half();
 			Vector3 d = p - transform.position;
-			return System.Math.Abs(d.x) <= System.Math.Abs(size.x) / 2 && System.Math.Abs(d.y) <= System.Math.Abs(size.y) / 2
-				&& System.Math.Abs(d.z) <= System.Math.Abs(size.z) / 2;
+			return System.Math.Abs(d.x) <= h.x && System.Math.Abs(d.y) <= h.y && System.Math.Abs(d.z) <= h.z;
 		}
 	}
 
@@ -48,11 +54,10 @@ namespace UnityEngine
 		// false when they are apart (a touch within a thousandth still counts).
 		internal bool touch(Vector3 centre, float r, out Vector3 normal, out float depth)
 		{
-			Vector3 s = Vector3.Scale(transform.lossyScale, size);
-			Vector3 half = new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z)) * 0.5f;
+			Vector3 h = half();
 			Quaternion rot = transform.rotation;
 			Vector3 d = Quaternion.Inverse(rot) * (centre - transform.position);
-			Vector3 q = new Vector3(System.Math.Clamp(d.x, -half.x, half.x), System.Math.Clamp(d.y, -half.y, half.y), System.Math.Clamp(d.z, -half.z, half.z));
+			Vector3 q = new Vector3(System.Math.Clamp(d.x, -h.x, h.x), System.Math.Clamp(d.y, -h.y, h.y), System.Math.Clamp(d.z, -h.z, h.z));
 			Vector3 off = d - q;
 			float dist = off.magnitude;
 			if (dist > 0)
@@ -62,7 +67,7 @@ namespace UnityEngine
 				return depth > -0.001f;
 			}
 			// The centre inside: out through the nearest face.
-			Vector3 p = new Vector3(half.x - System.Math.Abs(d.x), half.y - System.Math.Abs(d.y), half.z - System.Math.Abs(d.z));
+			Vector3 p = new Vector3(h.x - System.Math.Abs(d.x), h.y - System.Math.Abs(d.y), h.z - System.Math.Abs(d.z));
 			if (p.x <= p.y && p.x <= p.z) { normal = new Vector3(Mathf.Sign(d.x), 0, 0); depth = p.x; }
 			else if (p.y <= p.z) { normal = new Vector3(0, Mathf.Sign(d.y), 0); depth = p.y; }
 			else { normal = new Vector3(0, 0, Mathf.Sign(d.z)); depth = p.z; }
