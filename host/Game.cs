@@ -138,7 +138,8 @@ namespace MazeHost
 			foreach (GameObject go in EngineLoop.all)
 			{
 				if (!go.activeInHierarchy) continue;
-				if (go.GetComponent<DesignPhotoCell>() != null) cells.Add(go.GetComponent<DesignPhotoCell>());
+				DesignPhotoCell cell = go.GetComponent<DesignPhotoCell>();
+				if (cell != null) cells.Add(cell);
 				if (go.GetComponent<Player>() != null) ball = go;
 				if (go.tag == "Win") goal = go;
 			}
@@ -154,8 +155,13 @@ namespace MazeHost
 			}
 			// A place in cells from the board's left and top edges; walls stand on cell sides, objects in cells.
 			Func<Vector3, Vector2> at = p => new Vector2((p.x + 8.5f) / 17 * cols, (5.5f - p.z) / 11 * rows);
-			Action<Vector3, char> wall = (p, ch) => put(grid, (int)Math.Round(at(p).y * 2), (int)Math.Round(at(p).x * 2), ch);
-			Action<GameObject, char> thing = (go, ch) => { if (go != null) put(grid, (int)Math.Floor(at(go.transform.position).y) * 2 + 1, (int)Math.Floor(at(go.transform.position).x) * 2 + 1, ch); };
+			Action<Vector3, char> wall = (p, ch) => { Vector2 a = at(p); put(grid, (int)Math.Round(a.y * 2), (int)Math.Round(a.x * 2), ch); };
+			Action<GameObject, char> thing = (go, ch) =>
+			{
+				if (go == null) return;
+				Vector2 a = at(go.transform.position);
+				put(grid, (int)Math.Floor(a.y) * 2 + 1, (int)Math.Floor(a.x) * 2 + 1, ch);
+			};
 			foreach (DesignPhotoCell c in cells)
 			{
 				if (c.WoodL.activeInHierarchy) wall(c.WoodL.transform.position, '|');
