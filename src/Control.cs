@@ -303,6 +303,7 @@ public class Control : MonoBehaviour {
 	    }
         // resize
         win.transform.localScale = new Vector3(17F / yd, 1, 11F / xd);
+        gos.Add(win);
         // goal to ball (it should know this)
         ballscr.winwin = win;               
 

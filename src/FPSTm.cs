@@ -89,7 +89,7 @@ class FPSTm
                 timeisup = true;
                 timeshown = false;
             }
-            else
+            else if (!timeisup)
             {
                 timeshow = timestart - (Time.realtimeSinceStartup - timestarting);
                 timenow = Time.realtimeSinceStartup;

@@ -860,7 +860,7 @@ public class LevelManagerNgui : MonoBehaviour {
 			// Clicking a finished maze that is not the last one asks for confirmation. The prompt
 			// is needed because replaying it rolls progress back to that maze. Unfinished mazes,
 			// and the last maze, start directly.
-			if (( LevelTimeRuntime [j] >= 0) && (j != (LevelTimeRuntime.Length - 1))) {
+			if (( LevelTimeRuntime [j] >= 0) && (j != (LevelTime.Length - 1))) {
 				LevelTimeRuntime_ = new int[LevelTimeRuntime.Length];
 				for (int i = 0; i < LevelTimeRuntime.Length; i++) {
 					// Times after the clicked maze are dropped, while the clicked maze and earlier

@@ -43,9 +43,9 @@ public class Menu : MonoBehaviour {
 			Application.LoadLevel("Lab28x48");
 		}
 
-        // This button sits on top of the "Lab 24x42" button and loads the same scene as the 28x48
+        // This button has a row of its own below the others and loads the same scene as the 28x48
         // button.
-        if (GUI.Button(new Rect(Screen.width / 2 - 25, 670, 200, 100), "Lab 28x48"))
+        if (GUI.Button(new Rect(Screen.width / 2 - 75, 910, 200, 100), "Lab 28x48"))
         { 
             loading = true; 
             Application.LoadLevel("Lab28x48"); 

@@ -492,8 +492,6 @@ public class Player : MonoBehaviour
 				Application_LoadLevel_win();}
 			}
 		}
-    	if (AdMobGUI!=null)
-		{AdMobGUI.OnGUI_();}
 	}
 	void OnGUIFULLVERSION()
 	{        
@@ -504,6 +502,7 @@ public class Player : MonoBehaviour
 		}
 		if (GUI.Button(new Rect(Screen.width-260,90,240,50),"Retry"))
 		{
+			EchoFXEvent.DestroyAllEvents();
 			Application.LoadLevel(level);
 		}
 
@@ -514,6 +513,7 @@ public class Player : MonoBehaviour
 				if (!loosed) {loosed=true;}
 				if (GUI.Button(new Rect(Screen.width/2-120,Screen.height/2-70,240,50),"RETRY"))
 				{
+					EchoFXEvent.DestroyAllEvents();
 					Application.LoadLevel(level);
 				}
 				if (GUI.Button(new Rect(Screen.width/2-120,Screen.height/2,240,50),"MENU"))

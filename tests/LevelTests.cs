@@ -59,6 +59,11 @@ public class LevelTests
 		Assert.Equal("TIME 00:45", Fresh.Find<UILabel>("Time").text);
 		Fresh.Frames(31);
 		Assert.Equal("TIME 00:44", Fresh.Find<UILabel>("Time").text);
+
+		// Built again, as Start_inst's cleanup allows: the old board and goal are gone.
+		control.Start_inst(6, 9);
+		Assert.Single(EngineLoop.all, g => g.tag == "Win");
+		Assert.Equal(7 * 10, EngineLoop.all.Count(g => g.GetComponent<Cell>() != null));
 		Assert.Empty(EngineLoop.errors);
 	}
 }

@@ -343,9 +343,11 @@ public class PlayTests
 		Tick(5.5f);
 		Assert.Equal(2, Tm_<int>("BunnerTimeNow"));
 		Assert.True(Tm_<bool>("StartFlash"));
-		// Up at the first tick past the time, the display left at 00:00; its callers stop calling it then.
+		// Up at the first tick past the time, the display left at 00:00, and kept there by later calls.
 		for (int i = 0; i < 200 && !Tm_<bool>("timeisup"); i++) Tick(EngineLoop.step);
 		Assert.InRange(Time.realtimeSinceStartup - start, 20f, 21.1f);
+		Assert.Equal(0, Tm_<int>("minutes") * 60 + Tm_<int>("secundes"));
+		Tick(2);
 		Assert.Equal(0, Tm_<int>("minutes") * 60 + Tm_<int>("secundes"));
 		settimer.Invoke(null, new object[] { 30f, 5f, null });
 		Assert.Equal(2, Tm_<int>("BunnerTimeNow"));
