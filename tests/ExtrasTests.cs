@@ -6,7 +6,7 @@ using MazeHost;
 using UnityEngine;
 using Xunit;
 
-// Jobs 20-24: the picture boards, the older menu and the UI helpers.
+// The picture boards, the older menu and the UI helpers.
 public class ExtrasTests
 {
     [Fact]
@@ -21,7 +21,7 @@ public class ExtrasTests
         Assert.NotNull(GameObject.Find("Control"));
     }
 
-    // Job 24: the loader's root fits its logo to the screen; a grid cell's collider takes the cell sprite's size, once.
+    // The loader's root fits its logo to the screen; a grid cell's collider takes the cell sprite's size, once.
     [Fact]
     public void UiHelpersFitColliderOnceAndRootToTheLogo()
     {
@@ -48,7 +48,6 @@ public class ExtrasTests
             .Select(g => g.GetComponent(typeof(T).Name) as T).Where(t => t != null).ToList();
     }
 
-    // Job 20.
     [Fact]
     public void TextureBoardLaysTheMazeWithRandomOuterWallsAndAHiddenBall()
     {
@@ -74,7 +73,6 @@ public class ExtrasTests
         Assert.False(Roots<Player>().Single().gameObject.activeSelf);
     }
 
-    // Job 21.
     [Fact]
     public void DesignPhotoBoardLaysTheTrimmedMazeWithGoalAndADisabledBall()
     {

@@ -3,7 +3,7 @@ using Labir;
 using UnityEngine;
 using Xunit;
 
-// Job 4: a maze level is built around the free zones, with its ball, cells, floor, goal and baked walls, and the timer runs.
+// A maze level is built around the free zones, with its ball, cells, floor, goal and baked walls, and the timer runs.
 public class LevelTests
 {
 	[Fact]

@@ -5,14 +5,14 @@ using MazeHost;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-3: the menu starts, a tier opens its grid, a maze is entered.
+// The menu starts, a tier opens its grid, a maze is entered.
 public class MenuTests
 {
 	static LevelManagerNgui Menu() { return Fresh.Find<LevelManagerNgui>("LevelManagerNgui"); }
 
 	static UILabel CellLabel(string cell) { return GameObject.Find(cell).transform.FindChild("Label").GetComponent<UILabel>(); }
 
-	// Job 1: loader, then the menu; tiers locked but Easy; the first-time panel; the material order kept on a second start.
+	// Loader, then the menu; tiers locked but Easy; the first-time panel; the material order kept on a second start.
 	[Fact]
 	public void StartShowsTheMenu()
 	{
@@ -43,7 +43,7 @@ public class MenuTests
 		File.Delete(prefs);
 	}
 
-	// Job 2: a locked tier can't be pressed; Easy shows its open and locked mazes; btnback returns.
+	// A locked tier can't be pressed; Easy shows its open and locked mazes; btnback returns.
 	[Fact]
 	public void TierOpensItsGrid()
 	{
@@ -76,7 +76,7 @@ public class MenuTests
 		Assert.True(lm.SubMenu.transform.position == lm.SubParking.transform.position);
 	}
 
-	// Job 3: an open cell flies in ("loading") and its maze loads.
+	// An open cell flies in ("loading") and its maze loads.
 	[Fact]
 	public void CellEntersItsMaze()
 	{
@@ -92,7 +92,7 @@ public class MenuTests
 		Assert.Equal("Lab6x9", EngineLoop.level);
 	}
 
-	// Job 3: with progress past Easy, entering a Medium maze asks for an interstitial; nothing answers,
+	// With progress past Easy, entering a Medium maze asks for an interstitial; nothing answers,
 	// so the maze loads once the ad has timed out (3 s).
 	[Fact]
 	public void MazeLoadsAfterTheAdTimesOut()

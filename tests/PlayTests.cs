@@ -6,7 +6,7 @@ using MazeHost;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6-10, 19 and 23: playing a maze; then the timer's and the progress rules they rest on.
+// Playing a maze; then the timer's and the progress rules they rest on.
 public class PlayTests
 {
 	static LevelManager Manager() { return Fresh.Find<LevelManager>("LevelManager"); }
@@ -46,7 +46,7 @@ public class PlayTests
 		Assert.False(On(lm.ButtonContinue));
 	}
 
-	// Job 6: tilt pushes the ball; rolled into a wall it stops there and the wall sounds; the push toward the wall is
+	// Tilt pushes the ball; rolled into a wall it stops there and the wall sounds; the push toward the wall is
 	// damped while they touch and recovers over dtime once it has left; a ball past the edge is put back on the
 	// centre of its nearest cell and stopped.
 	[Fact]
@@ -100,7 +100,7 @@ public class PlayTests
 		ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
 	}
 
-	// Job 7: tilted across a closed wall the ball stays at it; through the goal's open side it reaches the goal and
+	// Tilted across a closed wall the ball stays at it; through the goal's open side it reaches the goal and
 	// wins; the win label plays, the next maze opens, the time is kept, progress is saved, and the menu comes back
 	// and enters the next maze by itself.
 	[Fact]
@@ -146,7 +146,7 @@ public class PlayTests
 		Assert.Empty(EngineLoop.errors);
 	}
 
-	// Job 8: time up: "YOU LOOSE!", its animation, then the dialog with Continue greyed and off, and the menu button off.
+	// Time up: "YOU LOOSE!", its animation, then the dialog with Continue greyed and off, and the menu button off.
 	[Fact]
 	public void TimeUpLosesAndOffersNoContinue()
 	{
@@ -166,7 +166,7 @@ public class PlayTests
 		Assert.Empty(EngineLoop.errors);
 	}
 
-	// Job 9: a hole draws the ball in and shrinks it until it is gone, and the level is lost.
+	// A hole draws the ball in and shrinks it until it is gone, and the level is lost.
 	[Fact]
 	public void HoleSwallowsTheBallAndTheLevelIsLost()
 	{
@@ -191,7 +191,7 @@ public class PlayTests
 		Assert.Empty(EngineLoop.errors);
 	}
 
-	// Job 10: the menu button pauses timer and ball; continue resumes without counting the pause;
+	// The menu button pauses timer and ball; continue resumes without counting the pause;
 	// retry reloads the maze; menu returns to the tier's grid.
 	[Fact]
 	public void InMazeMenuPausesContinuesRetriesAndReturns()
@@ -231,7 +231,7 @@ public class PlayTests
 		Assert.Empty(EngineLoop.errors);
 	}
 
-	// Job 19: the carousel steps through the backgrounds both ways, one shown at a time, wrapping at both
+	// The carousel steps through the backgrounds both ways, one shown at a time, wrapping at both
 	// ends; down writes the position to the console.
 	[Fact]
 	public void BackgroundCarouselStepsAndWraps()
@@ -269,7 +269,7 @@ public class PlayTests
 		return new string(order.Select(k => glyph[cells[k].cell]).ToArray());
 	}
 
-	// Job 23: the echo timer counts down on its glyph cells, flashes them near the end, and at time up spells
+	// The echo timer counts down on its glyph cells, flashes them near the end, and at time up spells
 	// YOU LOOSE! and marks the player lost. No host scene holds its objects, so the test makes them.
 	[Fact]
 	public void EchoTimerCountsDownFlashesAndLoses()

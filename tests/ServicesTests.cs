@@ -7,7 +7,7 @@ using MazeHost;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11-18: replay, new game, exit, store, billing start, ads, device sizes, native popups; then the rules they rest on.
+// Replay, new game, exit, store, billing start, ads, device sizes, native popups; then the rules they rest on.
 public class ServicesTests
 {
 	static LevelManagerNgui Menu() { return Fresh.Find<LevelManagerNgui>("LevelManagerNgui"); }
@@ -19,7 +19,7 @@ public class ServicesTests
 	// FPSTm's ad-free (a) and time-free (t) flags; the class is internal to the game.
 	static bool Free(string flag) { return (bool)typeof(GamePlay).Assembly.GetType("FPSTm").GetField("FULLVERSION" + flag).GetValue(null); }
 
-	// Job 11: Lab6x9 finished; clicking it flashes the cut-back progress and asks; no keeps, yes cuts back and enters.
+	// Lab6x9 finished; clicking it flashes the cut-back progress and asks; no keeps, yes cuts back and enters.
 	[Fact]
 	public void ReplayAsksThenCutsProgressBack()
 	{
@@ -51,7 +51,7 @@ public class ServicesTests
 		Assert.Equal("Lab6x9", EngineLoop.level);
 	}
 
-	// Job 12: new game asks; no closes; yes resets progress to the first maze, saves it and shows the first-time panel.
+	// New game asks; no closes; yes resets progress to the first maze, saves it and shows the first-time panel.
 	[Fact]
 	public void NewGameResetsProgress()
 	{
@@ -76,7 +76,7 @@ public class ServicesTests
 		Assert.True(lm.Mainlocking[1].activeSelf);
 	}
 
-	// Job 13: both exit buttons ask; no closes; yes quits, which ends the host's loop.
+	// Both exit buttons ask; no closes; yes quits, which ends the host's loop.
 	[Fact]
 	public void ExitAsksThenQuits()
 	{
@@ -99,7 +99,7 @@ public class ServicesTests
 
 	static readonly Color Green = new Color(0f, 1f, 0f, 1f);
 
-	// Job 14: the store from a menu dialog shows its items; an unpaid purchase pulses, then frees the buttons;
+	// The store from a menu dialog shows its items; an unpaid purchase pulses, then frees the buttons;
 	// restore shows its state; a payable one is recorded and its item goes green and unclickable.
 	// In a maze without billing: the network error; storeclose resumes timer and ball.
 	[Fact]
@@ -156,7 +156,7 @@ public class ServicesTests
 		Assert.False(ball.position == at);
 	}
 
-	// Job 15: a product the store account owns (the test's own calls) is found by the menu's first start:
+	// A product the store account owns (the test's own calls) is found by the menu's first start:
 	// billing connects, lists the products, records the owned one; ad free, so no interstitial and no banner.
 	[Fact]
 	public void BillingStartFindsOwnedProducts()
@@ -189,7 +189,7 @@ public class ServicesTests
 		Assert.Empty(AndroidAds.instance.banners);
 	}
 
-	// Job 16: past the thresholds, entering a maze asks for an interstitial that times out; the maze's
+	// Past the thresholds, entering a maze asks for an interstitial that times out; the maze's
 	// schedule puts a bottom-left banner; back in the grid the menu adds its banner, which shows when it loads.
 	[Fact]
 	public void AdsFollowProgress()
@@ -226,7 +226,7 @@ public class ServicesTests
 		Assert.Equal(menu.height, DiviceDependantScreenValues.BannerHeight);
 	}
 
-	// Job 17: on a 1280x720 phone the labels take the sizes of model "5" (the widest up to 1280) and the
+	// On a 1280x720 phone the labels take the sizes of model "5" (the widest up to 1280) and the
 	// banner place is sized from the height; a loaded banner's size is saved and used at the next launch.
 	[Fact]
 	public void SizesFollowTheScreenAndTheSavedBanner()
@@ -256,7 +256,7 @@ public class ServicesTests
 		File.Delete(prefs);
 	}
 
-	// Job 18: a failed consume (its caller) shows the native message; the answer completes and removes it.
+	// A failed consume (its caller) shows the native message; the answer completes and removes it.
 	// A dialog answers with the button pressed; a dismissal dispatches CLOSED.
 	[Fact]
 	public void NativePopupsAnswerAndGo()
