@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class FullScreenReSizer : MonoBehaviour
+{
+    public GameObject UIroot;
+
+	void Start()
+	{
+        UIWidget fLogo = transform.GetComponent<UIWidget>();
+
+        int W = fLogo.width, H = fLogo.height;
+
+        int SCW = Screen.width, SCH = Screen.height;
+
+        //логотип в размер
+        float newH = (float)Screen.height / (float)Screen.width * W;
+        float newW = H;
+
+        UIRoot ss = UIroot.GetComponent<UIRoot>();
+        ss.manualHeight = (int)(newH < newW ? newH : newW);
+    }
+}
