@@ -426,7 +426,7 @@ public static class AdMobClass
 			banner1 = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner(anchor,   bannerSIZE);
 			cosoleData.txtout="AddBanner!";
 			addEventsBanner(banner1);
-			bannerList.Add(new Banner(banner1,anchor,(bannerSIZE)));
+			bannerList.Add(new Banner(banner1,anchor,bannerSIZE));
 			cosoleData.txtout="AddBanner "+bannerList.Count;
 		}
 		else

@@ -662,7 +662,7 @@ public static class DiviceDependantScreenValues
             if (isNotSet == true)
             {
                 // Ширину устройства отстраиваем по высоте - она короче и на ландшафте и на портрете
-                float scale = (float)Screen.height / (float)320;
+                float scale = (float)Screen.height / 320;
                 _bannerWidth = Screen.height;
                 _bannerHeight = (int)(50 * scale);
             }

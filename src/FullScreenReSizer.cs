@@ -13,7 +13,7 @@ public class FullScreenReSizer : MonoBehaviour
         int SCW = Screen.width, SCH = Screen.height;
 
         //логотип в размер
-        float newH = (float)Screen.height / (float)Screen.width * W;
+        float newH = (float)Screen.height / Screen.width * W;
         float newW = H;
 
         UIRoot ss = UIroot.GetComponent<UIRoot>();

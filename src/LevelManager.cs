@@ -282,7 +282,7 @@ public class LevelManager : MonoBehaviour {
 				ButtonRetry.GetComponent<UIWidget>().color = new Color(0f,1f,0f,1f);
 				break;
 			case "retrypressoff":
-				ButtonRetry.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)229,/*r*/(byte)229,/*g*/(byte)229,/*b*/(byte)255 /*a*/);
+				ButtonRetry.GetComponent<UIWidget>().color = new UnityEngine.Color32( 229,/*r*/229,/*g*/229,/*b*/255 /*a*/);
 				break;
 			case "retry":
 				if(AdMob!=null)
@@ -295,7 +295,7 @@ public class LevelManager : MonoBehaviour {
 				ButtonMenu.GetComponent<UIWidget>().color = new Color(0f,1f,0f,1f);
 				break;
 			case "menupressoff":
-				ButtonMenu.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)229,/*r*/(byte)229,/*g*/(byte)229,/*b*/(byte)255 /*a*/);
+				ButtonMenu.GetComponent<UIWidget>().color = new UnityEngine.Color32( 229,/*r*/229,/*g*/229,/*b*/255 /*a*/);
 				break;
 			case "menu":
 				if(AdMob!=null)
@@ -309,7 +309,7 @@ public class LevelManager : MonoBehaviour {
 				ButtonStore.GetComponent<UIWidget>().color = new Color(0f,1f,0f,1f);
 				break;
 			case "storepressoff":	
-				ButtonStore.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)229,/*r*/(byte)229,/*g*/(byte)229,/*b*/(byte)255 /*a*/);
+				ButtonStore.GetComponent<UIWidget>().color = new UnityEngine.Color32( 229,/*r*/229,/*g*/229,/*b*/255 /*a*/);
 				break;
 			case "store":
 				TimerStop();
@@ -319,7 +319,7 @@ public class LevelManager : MonoBehaviour {
 				ButtonContinue.GetComponent<UIWidget>().color = new Color(0f,1f,0f,1f);
 				break;
 			case "continuepressoff":	
-				ButtonContinue.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)229,/*r*/(byte)229,/*g*/(byte)229,/*b*/(byte)255 /*a*/);
+				ButtonContinue.GetComponent<UIWidget>().color = new UnityEngine.Color32( 229,/*r*/229,/*g*/229,/*b*/255 /*a*/);
 				break;
 			case "continue":
 				Debug.Log("continue");
@@ -354,7 +354,7 @@ public class LevelManager : MonoBehaviour {
 				break;
 			case "storeadpressoff":
 				if(GamePlay.billing)
-					StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+					StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 				break;
 			case "storead":
 				if(GamePlay.billing)
@@ -366,7 +366,7 @@ public class LevelManager : MonoBehaviour {
 				break;
 			case "storeallpressoff":
 				if(GamePlay.billing)
-					StoreAll.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+					StoreAll.GetComponent<UIWidget>().color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 				break;
 			case "storeall":
 				if(GamePlay.billing)
@@ -378,7 +378,7 @@ public class LevelManager : MonoBehaviour {
 				break;
 			case "storerestorepressoff":
 				if(GamePlay.billing)
-					StoreRestore.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+					StoreRestore.GetComponent<UIWidget>().color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 				break;
 			case "storerestore":
 					IOSRestorePurchases();
@@ -389,7 +389,7 @@ public class LevelManager : MonoBehaviour {
 				break;
 			case "storetmpressoff":
 				if(GamePlay.billing)
-					StoreTm.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+					StoreTm.GetComponent<UIWidget>().color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 				break;
 			case "storetm":
 				if(GamePlay.billing)
@@ -399,7 +399,7 @@ public class LevelManager : MonoBehaviour {
 				StoreClose.GetComponent<UIWidget>().color = new Color(1f,0f,0f,1f);
 				break;
 			case "storeclosepressoff":
-				StoreClose.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)255,/*r*/(byte)154,/*g*/(byte)154,/*b*/(byte)255 /*a*/);
+				StoreClose.GetComponent<UIWidget>().color = new UnityEngine.Color32( 255,/*r*/154,/*g*/154,/*b*/255 /*a*/);
 				break;
 			// Mirrors "continue" but leaves LooseDialog as it is.
 			case "storeclose":
@@ -539,7 +539,7 @@ public class LevelManager : MonoBehaviour {
 				StoreTm.GetComponent<UILabel>().text		= string.Empty;
 				StoreAll.GetComponent<UILabel>().text		= string.Empty;
 				StoreRestore.GetComponent<UILabel>().text		= string.Empty;
-				StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+				StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 				turnTweenOnOff(StoreAd,typeof(TweenAlpha),true);
 				CollidersOnOff(StoreDialog,false);
 				CollidersOnOff(StoreClose,true);
@@ -559,7 +559,7 @@ public class LevelManager : MonoBehaviour {
 					CollidersOnOff(StoreAd,false);
 				}else
 				{
-					StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+					StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 				}
 				if(FPSTm.FULLVERSIONt)
 				{
@@ -567,7 +567,7 @@ public class LevelManager : MonoBehaviour {
 					CollidersOnOff(StoreTm,false);
 				}else
 				{
-					StoreTm.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+					StoreTm.GetComponent<UIWidget>().color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 				}
 				if(FPSTm.FULLVERSIONt && FPSTm.FULLVERSIONa)
 				{
@@ -576,13 +576,13 @@ public class LevelManager : MonoBehaviour {
 				}else 
 				if(FPSTm.FULLVERSIONt || FPSTm.FULLVERSIONa)
 				{
-					StoreAll.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)178,/*r*/(byte)178,/*g*/(byte)178,/*b*/(byte)255 /*a*/);
+					StoreAll.GetComponent<UIWidget>().color = new UnityEngine.Color32( 178,/*r*/178,/*g*/178,/*b*/255 /*a*/);
 					CollidersOnOff(StoreAll,false);
 				}else
 				{
-					StoreAll.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+					StoreAll.GetComponent<UIWidget>().color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 				}
-				StoreRestore.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+				StoreRestore.GetComponent<UIWidget>().color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 				// On iPhone a pending purchase locks the dialog, apart from Close.
 				if(buyingnow && AdMobClass.GetPlatform()=="IPHONE")
 				{
@@ -602,7 +602,7 @@ public class LevelManager : MonoBehaviour {
 					StoreTm.GetComponent<UILabel>().text		= string.Empty;
 					StoreAll.GetComponent<UILabel>().text		= string.Empty;
 					StoreRestore.GetComponent<UILabel>().text		= string.Empty;
-					StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+					StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 					turnTweenOnOff(StoreAd,typeof(TweenAlpha),true);
 				}else
 				{
@@ -611,9 +611,9 @@ public class LevelManager : MonoBehaviour {
 					StoreAll.GetComponent<UILabel>().text		= "available          "	;
 					StoreRestore.GetComponent<UILabel>().text		= string.Empty;
 					turnTweenOnOff(StoreAd,typeof(TweenAlpha),false);
-					StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)255,/*r*/(byte)154,/*g*/(byte)154,/*b*/(byte)255 /*a*/);
-					StoreTm.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)255,/*r*/(byte)154,/*g*/(byte)154,/*b*/(byte)255 /*a*/);
-					StoreAll.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)255,/*r*/(byte)154,/*g*/(byte)154,/*b*/(byte)255 /*a*/);
+					StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( 255,/*r*/154,/*g*/154,/*b*/255 /*a*/);
+					StoreTm.GetComponent<UIWidget>().color = new UnityEngine.Color32( 255,/*r*/154,/*g*/154,/*b*/255 /*a*/);
+					StoreAll.GetComponent<UIWidget>().color = new UnityEngine.Color32( 255,/*r*/154,/*g*/154,/*b*/255 /*a*/);
 				}
 				
 			}else
@@ -623,9 +623,9 @@ public class LevelManager : MonoBehaviour {
 				StoreAll.GetComponent<UILabel>().text		= "available          "	;
 				StoreRestore.GetComponent<UILabel>().text		= string.Empty;
 				turnTweenOnOff(StoreAd,typeof(TweenAlpha),false);
-				StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)255,/*r*/(byte)154,/*g*/(byte)154,/*b*/(byte)255 /*a*/);
-				StoreTm.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)255,/*r*/(byte)154,/*g*/(byte)154,/*b*/(byte)255 /*a*/);
-				StoreAll.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)255,/*r*/(byte)154,/*g*/(byte)154,/*b*/(byte)255 /*a*/);
+				StoreAd.GetComponent<UIWidget>().color = new UnityEngine.Color32( 255,/*r*/154,/*g*/154,/*b*/255 /*a*/);
+				StoreTm.GetComponent<UIWidget>().color = new UnityEngine.Color32( 255,/*r*/154,/*g*/154,/*b*/255 /*a*/);
+				StoreAll.GetComponent<UIWidget>().color = new UnityEngine.Color32( 255,/*r*/154,/*g*/154,/*b*/255 /*a*/);
 			}
 			CollidersOnOff(StoreDialog,false);
 			CollidersOnOff(StoreClose,true);
@@ -653,7 +653,7 @@ public class LevelManager : MonoBehaviour {
 			UIWidget[] uiw = gameObject.GetComponentsInChildren<UIWidget>();
 			foreach(UIWidget uiw1 in uiw)
 			{
-				uiw1.color = new UnityEngine.Color32( (byte)149,/*r*/(byte)222,/*g*/(byte)133,/*b*/(byte)255 /*a*/);
+				uiw1.color = new UnityEngine.Color32( 149,/*r*/222,/*g*/133,/*b*/255 /*a*/);
 			
 			}
 		}
@@ -862,11 +862,11 @@ public class LevelManager : MonoBehaviour {
 		// Continue is greyed out and made unclickable after a loss.
 		if(control.IsPlayerDead())
 		{
-			ButtonContinue.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)139,/*r*/(byte)139,/*g*/(byte)139,/*b*/(byte)255 /*a*/);
+			ButtonContinue.GetComponent<UIWidget>().color = new UnityEngine.Color32( 139,/*r*/139,/*g*/139,/*b*/255 /*a*/);
 			ButtonContinue.GetComponentInChildren<Collider>().enabled=false;
 		}else
 		{
-			ButtonContinue.GetComponent<UIWidget>().color = new UnityEngine.Color32( (byte)229,/*r*/(byte)229,/*g*/(byte)229,/*b*/(byte)255 /*a*/);
+			ButtonContinue.GetComponent<UIWidget>().color = new UnityEngine.Color32( 229,/*r*/229,/*g*/229,/*b*/255 /*a*/);
 			ButtonContinue.GetComponentInChildren<Collider>().enabled=true;
 		}
 		

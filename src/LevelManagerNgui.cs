@@ -247,7 +247,7 @@ public class LevelManagerNgui : MonoBehaviour {
 		adjastLabels ();
 		Debug.Log ("LevelManagerNgui");
 		//keep the screen awake
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		GUI_Button = true;
 		//Ad_admob_init
 		if (!FPSTm.FULLVERSIONa) {
@@ -1156,8 +1156,8 @@ public class LevelManagerNgui : MonoBehaviour {
 								GamePlay.NomMaterials[j]
 								               .ToString("00");
 						}
-						float f = (float)Screen.width / (float)(uires.width);
-						float g = (float)Screen.height / (float)(uires.height);
+						float f = (float)Screen.width / uires.width;
+						float g = (float)Screen.height / uires.height;
 						float r =  Math.Abs(Screen.width - Screen.height)/2f;
 						// The larger of the two ratios is used, so the scaled button covers the
 						// whole screen in both directions.

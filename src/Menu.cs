@@ -9,7 +9,7 @@ public class Menu : MonoBehaviour {
 	    // The button layout below uses fixed pixel positions sized for a portrait screen.
 	    Screen.orientation=ScreenOrientation.Portrait;
 	    // Keeps the screen on while the player tilts the device.
-	    Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+	    Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 	void OnGUI () {
 		GUI.skin = skin;		

@@ -25,7 +25,7 @@ public class MkTextureControl : Control {
 		Cell script;
 		// The board covers 17 units by 11 units. The ball is placed at the centre of cell (xd-1,
 		// yd-1), using the same formula as the tiles.
-		GameObject ball = (Instantiate(Ball, new Vector3(8.5f-((float)yd-1+0.5f)*17/yd,0,-5.5f+11.0f/xd*((float)xd-1+0.5f)),Quaternion.Euler(0,180,0))) as GameObject;
+		GameObject ball = (Instantiate(Ball, new Vector3(8.5f-(yd-1+0.5f)*17/yd,0,-5.5f+11.0f/xd*(xd-1+0.5f)),Quaternion.Euler(0,180,0))) as GameObject;
 		float SScale;
         // Scales the ball to the smaller cell side; for example, with xd 6 and yd 8 it uses
         // min(11/6, 17/8) = 1.833 times BallScale.
@@ -74,7 +74,7 @@ public class MkTextureControl : Control {
 		int x,y;
 		for(x=0;x<xd;x++)
 			for(y=0;y<yd;y++){
-				tGO = (Instantiate(Base, new Vector3(8.5f-((float)y+0.5f)*17/yd,0,-5.5f+11.0f/xd*((float)x+0.5f)),Quaternion.Euler(0,180,0))) as GameObject;
+				tGO = (Instantiate(Base, new Vector3(8.5f-(y+0.5f)*17/yd,0,-5.5f+11.0f/xd*(x+0.5f)),Quaternion.Euler(0,180,0))) as GameObject;
 				tGO.transform.localScale=new Vector3(17f/yd,1,11f/xd);
 				script =  tGO.GetComponent("Cell") as Cell;
 				script.xc=x;

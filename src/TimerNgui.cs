@@ -64,7 +64,7 @@ public class TimerNgui : MonoBehaviour
 			lab.enabled=false;
 			// Scales the label to fill the screen width divided by 0.8333333, i.e. 1.2 times
 			// screen width over label width.
-			float KOEFFX=(float)Screen.width/(float)lab_widget.width/0.8333333f;
+			float KOEFFX=(float)Screen.width/lab_widget.width/0.8333333f;
 			LabelWinLooseTo.transform.localScale=new Vector3(KOEFFX,KOEFFX,1);
 			
 			LabelWinLoose.GetComponent<TweenTransform>().style = UITweener.Style.Once;
