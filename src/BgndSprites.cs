@@ -85,7 +85,6 @@ public static class BgndSprites
         Dictionary<int, BgndSprite> atlas = MkAthlasMap("true");
         int cnt = 0;
         SpriteList_ = new Dictionary<int, BgndSprite>();
-        Dictionary<string, GameObject> m = new Dictionary<string, GameObject>();
 
         foreach (KeyValuePair<int, BgndSprite> b in atlas)
             {

@@ -385,13 +385,11 @@ public class Control : MonoBehaviour {
         
         float camKoeff = GameObject.Find("Main Camera").GetComponent<Camera>().orthographicSize;// box=5. current=6.604549
         float camAspect = GameObject.Find("Main Camera").GetComponent<Camera>().aspect; //box=1.6 current=1.616768 
-        float koeff = 1f;
-        koeff = camAspect;
 
         // Button centre and half-size are converted from screen fractions to world units: the
         // half-height of the view is orthographicSize, and the half-width is that times the
         // aspect.
-        float buttXcentr = position.x * camKoeff * koeff;
+        float buttXcentr = position.x * camKoeff * camAspect;
         float buttW = size.width / Screen.width * camKoeff * camAspect;
         
         // A banner is anchored at its position instead of centred, so one side of its range is the

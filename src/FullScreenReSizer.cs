@@ -10,8 +10,6 @@ public class FullScreenReSizer : MonoBehaviour
 
         int W = fLogo.width, H = fLogo.height;
 
-        int SCW = Screen.width, SCH = Screen.height;
-
         //логотип в размер
         float newH = (float)Screen.height / Screen.width * W;
         float newW = H;

@@ -285,8 +285,7 @@ public class LevelManagerNgui : MonoBehaviour {
             {
                 // int.Parse throws on a non-numeric entry, so saved lists must hold plain
                 // integers.
-                int ssn = int.Parse(snss[i]);
-                starNumbers.Add(ssn);
+                starNumbers.Add(int.Parse(snss[i]));
             }
 		}
 		//timeruntime
@@ -298,8 +297,7 @@ public class LevelManagerNgui : MonoBehaviour {
             for (int i = 0; i < parts.Length; i++)
             {
 
-                int result = int.Parse(parts[i]);
-                times.Add(result);
+                times.Add(int.Parse(parts[i]));
             }
 
 

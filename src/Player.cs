@@ -224,7 +224,6 @@ public class Player : MonoBehaviour
 			else 
 			if (UpDown==1) {tmd=Time.realtimeSinceStartup;dw=true;}
 		}
-		float Tu=0,Td=0;
 		if (lt) 
 		{
 			// Force toward a just-hit wall is scaled from koeff back to 1 over dtime; with koeff
@@ -247,8 +246,7 @@ public class Player : MonoBehaviour
 		}
 		if (up) 
 		{
-			Tu=(Time.realtimeSinceStartup-tmu)/dtime;
-			koeffup=Mathf.Lerp(koeff,1f,Tu);
+			koeffup=Mathf.Lerp(koeff,1f,(Time.realtimeSinceStartup-tmu)/dtime);
 			if (koeffup==1) {up=false;}
 		}
 		else 
@@ -257,8 +255,7 @@ public class Player : MonoBehaviour
 		}
 		if (dw) 
 		{
-			Td=(Time.realtimeSinceStartup-tmd)/dtime;
-			koeffdw=Mathf.Lerp(koeff,1f,Td);
+			koeffdw=Mathf.Lerp(koeff,1f,(Time.realtimeSinceStartup-tmd)/dtime);
 			if (koeffdw==1) {dw=false;}
 		}
 		else 

@@ -56,7 +56,6 @@ public class recycle : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        float time_cmp = Time.realtimeSinceStartup;
 	}
 
     public void ForceRight_()

@@ -442,52 +442,50 @@ namespace Labir
                 {
                     for (int y = eS.Ymin; y <= eS.Ymax; y++)
                     {
-                        int xx = x;
-                        int yy = y;
-                        if (xx == eS.Xmin)
+                        if (x == eS.Xmin)
                         {
-                            if (xx > 1)
+                            if (x > 1)
                             {
-                                this.cells[yy, xx].xlEdgeLeft = 1;
-                                if (xx > 1)
+                                this.cells[y, x].xlEdgeLeft = 1;
+                                if (x > 1)
                                 {
-                                    this.cells[yy, xx - 1].xlEdgeRight = 1;
+                                    this.cells[y, x - 1].xlEdgeRight = 1;
                                 }
                             }
                         }
-                        if (xx == eS.Xmax)
+                        if (x == eS.Xmax)
                         {
-                            if (xx < xd)
+                            if (x < xd)
                             {
-                                this.cells[yy, xx].xlEdgeRight = 1;
-                                if (xx < xd)
+                                this.cells[y, x].xlEdgeRight = 1;
+                                if (x < xd)
                                 {
-                                    this.cells[yy, xx + 1].xlEdgeLeft = 1;
+                                    this.cells[y, x + 1].xlEdgeLeft = 1;
                                 }
                             }
                         }
 
-                        if (yy == eS.Ymin)
+                        if (y == eS.Ymin)
                         {
-                            if (yy > 1)
+                            if (y > 1)
                             {
-                                this.cells[yy, xx].xlEdgeTop = 1;
+                                this.cells[y, x].xlEdgeTop = 1;
 
-                                if (yy > 1)
+                                if (y > 1)
                                 {
-                                    this.cells[yy - 1, xx].xlEdgeBottom = 1;
+                                    this.cells[y - 1, x].xlEdgeBottom = 1;
                                 }
                             }
                         }
-                        if (yy == eS.Ymax)
+                        if (y == eS.Ymax)
                         {
-                            if (yy < yd)
+                            if (y < yd)
                             {
-                                this.cells[yy, xx].xlEdgeBottom = 1;
+                                this.cells[y, x].xlEdgeBottom = 1;
 
-                                if (yy < yd)
+                                if (y < yd)
                                 {
-                                    this.cells[yy + 1, xx].xlEdgeTop = 1;
+                                    this.cells[y + 1, x].xlEdgeTop = 1;
                                 }
                             }
                         }
