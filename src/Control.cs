@@ -101,16 +101,16 @@ public class Control : MonoBehaviour {
 
     // here we get a texture of floor (plank) set. set = one size forward. maybe need rework
     private void getmatnom() {
-        int X = 0;
+        int matBase = 0;
         switch (GamePlay.level) {
         case 0:
-            X = 0;
+            matBase = 0;
             break;
         case 1:
-            X = 2;
+            matBase = 2;
             break;
         case 2:
-            X = 5;
+            matBase = 5;
             break;
         }
         // Without material data, set 0 is used; otherwise the level picks a base index of 0, 2 or
@@ -118,7 +118,7 @@ public class Control : MonoBehaviour {
         if (GamePlay.NomMaterials == null) {
             nommat = 0;
         } else {
-            nommat = GamePlay.NomMaterials[X + GamePlay.subLevel]; 
+            nommat = GamePlay.NomMaterials[matBase + GamePlay.subLevel]; 
 	    }
     }
    
@@ -186,9 +186,9 @@ public class Control : MonoBehaviour {
         // Same cell-to-world formula as the board: j runs along x from 8.5 downwards and i runs
         // along z from -5.5 upwards, so the ball starts in cell (xd-1, yd-1), opposite the goal at
         // (0, 0).
-        GameObject Player = Object.Instantiate(Ball, new Vector3( 8.5f - (j + 0.5f) * 17f / yd, 0, -5.5f + 11f / xd * (i + 0.5f)),
+        GameObject ball = Object.Instantiate(Ball, new Vector3( 8.5f - (j + 0.5f) * 17f / yd, 0, -5.5f + 11f / xd * (i + 0.5f)),
         	Quaternion.Euler(0, 180, 0)) as GameObject;
-        gos.Add(Player);
+        gos.Add(ball);
     
         float bl_scal;
         // The ball is sized by the smaller cell side, so it fits in both directions; with xd=11,
@@ -200,9 +200,9 @@ public class Control : MonoBehaviour {
         }
         
         // scale the ball
-        Player.transform.localScale = new Vector3(bl_scal, bl_scal, bl_scal);
+        ball.transform.localScale = new Vector3(bl_scal, bl_scal, bl_scal);
         
-        ballscr = Player.GetComponent("Player") as global::Player;
+        ballscr = ball.GetComponent("Player") as Player;
 	    ballscr.level = level;
 	    ballscr.scale = bl_scal;
 	    ballscr.xd = xd;
@@ -244,7 +244,7 @@ public class Control : MonoBehaviour {
 	            cell = go.GetComponent("Cell") as Cell;
 	            cell.xc = i;
 	            cell.yc = j;
-	            cell.setplscr(ballscr, Player);
+	            cell.setplscr(ballscr, ball);
                 // The labyrinth is indexed [row, column] with a one-cell offset, so board cell (i,
                 // j) reads lab.cells[j+1, i+1]; the Left edge drives WoodT and the Top edge drives
                 // WoodL because the board axes are swapped.
@@ -408,8 +408,8 @@ public class Control : MonoBehaviour {
         float buttYmin = isbanner ? buttYcentr : buttYcentr - buttH;
         float buttYmax = isbanner ? Mathf.Sign(buttYcentr) * Mathf.Abs(Mathf.Abs(buttYcentr) - buttH) : buttYcentr + buttH;
         if (isbanner) {
-            float camW = camKoeff;
-            buttYmax = size.height / Screen.height * camW * 2 - camW;
+            float camH = camKoeff;
+            buttYmax = size.height / Screen.height * camH * 2 - camH;
         }
 
         Debug.Log("==========================================================================================");

@@ -14,7 +14,7 @@ public class FullScreenReSizer : MonoBehaviour
         float newH = (float)Screen.height / Screen.width * W;
         float newW = H;
 
-        UIRoot ss = UIroot.GetComponent<UIRoot>();
-        ss.manualHeight = (int)(newH < newW ? newH : newW);
+        UIRoot root = UIroot.GetComponent<UIRoot>();
+        root.manualHeight = (int)(newH < newW ? newH : newW);
     }
 }

@@ -439,8 +439,8 @@ public class GamePlay : MonoBehaviour
            {
             LevelManagerNgui.LevelTimeRuntime[i] = 1;
             }
-        int iTmp = LevelManagerNgui.maxSubLevels[level];
-		if (subLevel < iTmp - 1)
+        int subLevelCount = LevelManagerNgui.maxSubLevels[level];
+		if (subLevel < subLevelCount - 1)
 		{
 			subLevel++;
 			if (LevelManagerNgui.subLevelsUnlocked[level] < subLevel + 1)
@@ -453,11 +453,11 @@ public class GamePlay : MonoBehaviour
 		if (LevelManagerNgui.clickedLevel < LevelManagerNgui.maxLevel-1)
 				LevelManagerNgui.clickedLevel++;
 
-        int j = 0;
+        int nextSubLevelCount = 0;
         if (LevelManagerNgui.maxSubLevels.Length > level + 1)
-            j = LevelManagerNgui.maxSubLevels[level+1];
+            nextSubLevelCount = LevelManagerNgui.maxSubLevels[level+1];
 
-        if (subLevel == iTmp - 1 && j > 0)
+        if (subLevel == subLevelCount - 1 && nextSubLevelCount > 0)
 		{
 			level++;
 			subLevel = 0;

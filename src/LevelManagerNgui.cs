@@ -1025,21 +1025,21 @@ public class LevelManagerNgui : MonoBehaviour {
 	}
 	//all things neccessary for animation
 	private void turnTweenOnOff(GameObject gameObject,Type T,bool onOff){
-		bool wasOff = false;
+		bool wasOn = false;
 		UITweener[] tweens = gameObject.GetComponentsInChildren<UITweener>();
 		foreach (UITweener tween in tweens){
 			if (tween.GetType() == T){
-				// wasOff becomes true if any matching tween was enabled before this call.
-				wasOff = tween.enabled || wasOff;
+				// wasOn becomes true if any matching tween was enabled before this call.
+				wasOn = tween.enabled || wasOn;
 				tween.enabled = onOff;
 			}
 		}
 		// Stopping a colour tween that was running restores the normal green, so the button is not
 		// left mid-fade.
-		if (T == typeof(TweenColor) && !onOff && wasOff){
-			UIWidget [] colors = gameObject.GetComponentsInChildren<UIWidget>();
-			foreach (UIWidget color in colors){
-				color.color = new Color32(149,222,133,255);
+		if (T == typeof(TweenColor) && !onOff && wasOn){
+			UIWidget [] widgets = gameObject.GetComponentsInChildren<UIWidget>();
+			foreach (UIWidget widget in widgets){
+				widget.color = new Color32(149,222,133,255);
 			}
 		}
 	}
@@ -1329,7 +1329,7 @@ public class LevelManagerNgui : MonoBehaviour {
 			GamePlay_subLevel = GamePlay.subLevel;
 			// Rebuilds the grid button name with 3 cells per row. For example, maze 4 gives
 			// "btn11cld".
-			GoToLevel("btn"+(GamePlay.subLevel/3).ToString()+(GamePlay.subLevel%3).ToString()+"cld");
+			GoToLevel("btn"+(GamePlay.subLevel/numberItemPerRow).ToString()+(GamePlay.subLevel%numberItemPerRow).ToString()+"cld");
 		}
 		if (flashing && (Time.realtimeSinceStartup >= (flashingtime + flashingtimenow))) {
 			DoFlashing();

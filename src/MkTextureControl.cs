@@ -50,26 +50,26 @@ public class MkTextureControl : Control {
 		plScr.gp = GetComponent<GamePlay>();
 		plScr.setmat(nommat);
 		
-		float prazdn = 1f;
+		float coef = 1f;
 		
-		float x11 = 901f;
-		float x12 = 910f;
-		float x13 = 930f;
-		float x14 = 1111.25f;
-		float x1 = 1633.75f;
-		float x2 = 2062.5f;
-		float x3 = 2750f;
+		float speed0 = 901f;
+		float speed1 = 910f;
+		float speed2 = 930f;
+		float speed3 = 1111.25f;
+		float speed4 = 1633.75f;
+		float speed5 = 2062.5f;
+		float speed6 = 2750f;
 		// This is a piecewise-linear table mapping ball scale to a speed target, with each
 		// segment's divisor equal to the width of its scale band. The speed ends up as the
 		// interpolated value divided by the old speed, then multiplied by the old speed, so it
 		// equals the interpolated value. For example, SScale 0.515625 gives 1111.25.
-		if(SScale<0.3035714f) prazdn = (x11+((SScale-0.265625f)/0.037946403f)*(x12-x11))/plScr.speed;
-		if(SScale>=0.3035714f&& SScale<0.3541667f) prazdn = (x12+((SScale-0.3035714f)/0.050595284f)*(x13-x12))/plScr.speed;
-		if(SScale>=0.3541667f && SScale<0.515625f) prazdn = (x13+((SScale-0.3541667f)/0.161458310f)*(x14-x13))/plScr.speed;
-		if(SScale>=0.515625f && SScale<0.796875f) prazdn = (x14+((SScale-0.515625f)/0.28125f)*(x1-x14))/plScr.speed;
-		if(SScale>=0.796875f && SScale<1.03125f) prazdn = (x1+((SScale-0.796875f)/0.234375f)*(x2-x1))/plScr.speed;
-		if(SScale>=1.03125f) prazdn = (x2+((SScale-1.03125f)/0.34375f)*(x3-x2))/plScr.speed;
-		plScr.speed = plScr.speed * prazdn;		
+		if(SScale<0.3035714f) coef = (speed0+((SScale-0.265625f)/0.037946403f)*(speed1-speed0))/plScr.speed;
+		if(SScale>=0.3035714f&& SScale<0.3541667f) coef = (speed1+((SScale-0.3035714f)/0.050595284f)*(speed2-speed1))/plScr.speed;
+		if(SScale>=0.3541667f && SScale<0.515625f) coef = (speed2+((SScale-0.3541667f)/0.161458310f)*(speed3-speed2))/plScr.speed;
+		if(SScale>=0.515625f && SScale<0.796875f) coef = (speed3+((SScale-0.515625f)/0.28125f)*(speed4-speed3))/plScr.speed;
+		if(SScale>=0.796875f && SScale<1.03125f) coef = (speed4+((SScale-0.796875f)/0.234375f)*(speed5-speed4))/plScr.speed;
+		if(SScale>=1.03125f) coef = (speed5+((SScale-1.03125f)/0.34375f)*(speed6-speed5))/plScr.speed;
+		plScr.speed = plScr.speed * coef;		
 		Cell[,] ArraySell = new Cell[xd+1,yd+1];
 		int x,y;
 		for(x=0;x<xd;x++)

@@ -319,14 +319,14 @@ public class Player : MonoBehaviour
 			int poz=Mathf.FloorToInt((pozz-(-5.5f))/(11.0f/xd));
 			if (poz>=xd) {poz=xd-1;}
 			xpoz=poz;
-			float cellX=-5.5f+(11.0f/xd)*(poz+0.5f);
+			float cellZ=-5.5f+(11.0f/xd)*(poz+0.5f);
 			
 			poz=Mathf.FloorToInt((pozx-(-8.5f))/(17.0f/yd));
 			if (poz>=yd) {poz=yd-1;}
 			ypoz=poz;
-			float Z=-8.5f+(17.0f/yd)*(poz+0.5f);
+			float cellX=-8.5f+(17.0f/yd)*(poz+0.5f);
 			
-			transform.position=new Vector3(Z,1,cellX);
+			transform.position=new Vector3(cellX,1,cellZ);
 			GetComponent<Rigidbody>().velocity=new Vector3(0,0,0);			
 		}
 		// Free edition only: the ball's board position is reduced to a 3 by 3 region, stored as a
