@@ -14,7 +14,6 @@ public static class BgndSprites
         }
     }
 
-    static Dictionary<string, int> mj;
     public static Dictionary<int, BgndSprite> MkAthlasMap(string mode)
         {
         Dictionary<int, BgndSprite> m = new Dictionary<int, BgndSprite>();

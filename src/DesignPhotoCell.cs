@@ -16,8 +16,6 @@ public class DesignPhotoCell : MonoBehaviour {
 	
 	public Material[] materials;
 	
-	private static System.Collections.Generic.Dictionary<string, int> gq;
-	
 	// Use this for initialization
 	void Start () {
 

@@ -75,7 +75,7 @@ public class DesignPhotoControl : MonoBehaviour {
 	{
 	
 	getmatnom();   
-	lab = new Labir.Labirint(xd_in,yd_in,null);
+	lab = new Labirint(xd_in,yd_in,null);
 	lab.tree();
     GameObject BaseObj;
 	DesignPhotoCell Basescr;
@@ -120,7 +120,7 @@ public class DesignPhotoControl : MonoBehaviour {
 	float speed5 = 2062.5f;
 	float speed6 = 2750.0f;
 	// Linear interpolation of a target speed between scale breakpoints; dividing by plscr.speed
-	// makes sp a factor, so line 220 lands on the target. E.g. balls=0.75: 1111.25 + 0.833 * 522.5
+	// makes sp a factor, so plscr.speed*sp lands on the target. E.g. balls=0.75: 1111.25 + 0.833 * 522.5
 	// ≈ 1546.7.
 	if (balls < 17.0f/56)
 	{

@@ -686,11 +686,11 @@ public static class DiviceDependantScreenValues
 
     private static DiviceModel FindClosest(int width)
     {
-        var found = Models.Where(x => x.ScreenWidth <= width).Select(x => x.ScreenWidth).Distinct().Select(x => x).OrderByDescending(x => x).FirstOrDefault();
+        var found = Models.Where(x => x.ScreenWidth <= width).Select(x => x.ScreenWidth).Distinct().OrderByDescending(x => x).FirstOrDefault();
         
         if (found == 0)
         {
-            found = Models.Select(x => x.ScreenWidth).Distinct().Select(x => x).OrderBy(x => x).First();
+            found = Models.Select(x => x.ScreenWidth).Distinct().OrderBy(x => x).First();
         }
 
         DiviceModel model = Models.First(x => x.ScreenWidth == found);

@@ -23,7 +23,6 @@ public class GamePlay : MonoBehaviour
 	static int numberOfStar = 0;
     public static bool inited;
     public static string eK = "107000200000168001144003064007032007128025000053104000228000208000144001048003128012128026128057101000228000152001176003048007128012128028128051115000200000132001192003192006160012192026000027056000096000148001168001144003064013064026128055104000200000136001";
-    static Action mk;
     public static void mkMaterials()
         {
         if(NomMaterials == null)
@@ -55,11 +54,6 @@ public class GamePlay : MonoBehaviour
         needupdate--;
         }
 
-    static Dictionary<string, int> ml;
-    static Dictionary<string, int> mm;
-    static Dictionary<string, int> mn;
-    static Dictionary<string, int> mo;
-    static Dictionary<string, int> mp;
     public static void Billing_initIOS(string k)
         {
         string platform = AdMobClass.GetPlatform();

@@ -2,11 +2,11 @@ using UnityEngine;
 using Labir;
 
 public class Lab : MonoBehaviour {
-    static global::Labir.Labirint lab;
+    static Labirint lab;
 	// Use this for initialization
 	void Start () {
         // The maze is kept in a static field, so a later Start replaces it for every Lab.
-        lab = new global::Labir.Labirint(20,40,null);
+        lab = new Labirint(20,40,null);
         lab.tree();
 	}
 	

@@ -165,11 +165,6 @@ public class LevelManagerNgui : MonoBehaviour {
 	private int GamePlay_subLevel;
 	private bool storeshowing = false;
 	private bool buyingnow=false;
-	private static Dictionary<string, int> mr;
-
-	private static Dictionary<string, int> ms;
-
-	private static Dictionary<string, int> mt;
 	//**********************************
 	//             Variables 
 	//**********************************
@@ -261,7 +256,7 @@ public class LevelManagerNgui : MonoBehaviour {
 		// Saved form is a comma list such as "2,3,1", one count per tier. There can be at most
 		// subLevelsUnlocked.Length entries, or indexing goes past the array. An entry only raises
 		// a count and never lowers it.
-		if (!(Suncked == string.Empty)) {
+		if (Suncked != string.Empty) {
             string[] parts = Suncked.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
 
             for (int i = 0; i < parts.Length; i++)
@@ -379,8 +374,8 @@ public class LevelManagerNgui : MonoBehaviour {
 		// without tweening.
 		if (currentChoose == ChooseLevel.SubLevel) {
 			LoadSubLevel (clickedLevel, LevelTimeRuntime, subLevelsUnlocked);
-			MainMenu.transform.localPosition = new Vector3 (-3000, (MainMenu.transform.localPosition).y, (MainMenu.transform.localPosition).z);
-			SubMenu.transform.localPosition = new Vector3 (0, (SubMenu.transform.localPosition).y, (SubMenu.transform.localPosition).z);
+			MainMenu.transform.localPosition = new Vector3 (-3000, MainMenu.transform.localPosition.y, MainMenu.transform.localPosition.z);
+			SubMenu.transform.localPosition = new Vector3 (0, SubMenu.transform.localPosition.y, SubMenu.transform.localPosition.z);
 		}
 		//off maze run after load
 		if (GamePlay.runaferload) 
@@ -561,8 +556,8 @@ public class LevelManagerNgui : MonoBehaviour {
 		for (int i = 0; i < subLevelsUnlocked.Length; i++) {
 			// Mainlocking is indexed by tier, so it needs at least as many entries as
 			// subLevelsUnlocked. A tier with no open maze shows its lock and disables its button.
-			Mainlocking[i].SetActive (subLevelsUnlocked [i] > 0 ? false : true);
-			Mainlocking[i].transform.parent.GetComponentInChildren<UIButton>().enabled = subLevelsUnlocked[i] > 0 ? true : false;
+			Mainlocking[i].SetActive (subLevelsUnlocked [i] <= 0);
+			Mainlocking[i].transform.parent.GetComponentInChildren<UIButton>().enabled = subLevelsUnlocked[i] > 0;
 		}
 		// Indices 0, 2 and 5 are the first mazes of Easy, Medium and Hard, so each tier button
 		// takes its first maze's material.
