@@ -247,12 +247,12 @@ public class LevelManager : MonoBehaviour {
 		{
 			// Second timer argument is maxtime/50 in whole units, times 10, with a minimum of 5.
 			// For 120 s this gives 2*10 = 20, and for 40 s it gives 0, raised to 5.
-			int tmp = maxtime; int tmp1 = tmp/50; 
-			tmp1*=10;
-			if(tmp1<5)tmp1=5;
+			int flashTime = maxtime/50; 
+			flashTime*=10;
+			if(flashTime<5)flashTime=5;
 			if(timerStart)
 			{
-				TimerNgui1.Start_(tmp,tmp1,BunnerTime);
+				TimerNgui1.Start_(maxtime,flashTime,BunnerTime);
 			}
 			if(FPSTm.FULLVERSIONt)
 			{
@@ -466,9 +466,9 @@ public class LevelManager : MonoBehaviour {
 	public void ReSetBuyingnow()
 	{
 		Debug.Log("ReSetBuyingnow");
-		GameObject[] tmp= new GameObject[4]{StoreAd,StoreTm,StoreAll,StoreRestore};
-		foreach(GameObject tmp1 in tmp)
-			turnTweenOnOff(tmp1,typeof(TweenColor),false);
+		GameObject[] storeButtons= new GameObject[4]{StoreAd,StoreTm,StoreAll,StoreRestore};
+		foreach(GameObject button in storeButtons)
+			turnTweenOnOff(button,typeof(TweenColor),false);
 		buyingnow=false;
 	}
 	/// <summary>
@@ -477,10 +477,10 @@ public class LevelManager : MonoBehaviour {
 	/// </summary>
 	void CollidersOnOff(GameObject go,bool onoff)
 	{
-		BoxCollider[] tmp = go.GetComponentsInChildren<BoxCollider>();
-		for(int i=0;i<tmp.Length;i++)
+		BoxCollider[] colliders = go.GetComponentsInChildren<BoxCollider>();
+		for(int i=0;i<colliders.Length;i++)
 		{
-			tmp[i].enabled=onoff;
+			colliders[i].enabled=onoff;
 		}
 		
 	}
@@ -691,8 +691,8 @@ public class LevelManager : MonoBehaviour {
 	{
 		if(AdMob!=null)
 		{
-			int tmp =AdMob.bannerCnt();
-			if(tmp==0)
+			int bannerCount =AdMob.bannerCnt();
+			if(bannerCount==0)
 			{
 				AdMob.Bannerkill(BannerAncor.BOTTOM_LEFT);
 			}else
@@ -784,8 +784,8 @@ public class LevelManager : MonoBehaviour {
 		if(FPSTm.BunnerTimeNow!=FPSTm_BunnerTimeNow && AdMob!=null && !FPSTm.FULLVERSIONa)
 		{
 			FPSTm_BunnerTimeNow = FPSTm.BunnerTimeNow;
-			int tmp =AdMob.bannerCnt();
-			if(tmp ==0)
+			int bannerCount =AdMob.bannerCnt();
+			if(bannerCount ==0)
 			{
 				AdMob.Bannerkill(BannerAncor.BOTTOM_LEFT);
 					AdMob.AddBanner(TextAnchor.LowerLeft,GADBannerSize.BANNER);

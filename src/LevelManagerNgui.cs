@@ -516,9 +516,9 @@ public class LevelManagerNgui : MonoBehaviour {
 
 
                     }
-					UILabel[] tmp = itm1.GetComponentsInChildren<UILabel>();
-					for(int k=0;k<tmp.Length;k++){
-						tmp[k].text = sublevelLabels[j];
+					UILabel[] labels = itm1.GetComponentsInChildren<UILabel>();
+					for(int k=0;k<labels.Length;k++){
+						labels[k].text = sublevelLabels[j];
 					}
 				}
 			}
@@ -1165,9 +1165,9 @@ public class LevelManagerNgui : MonoBehaviour {
 						btn_container.GetComponent<UIWidget>().alpha = 1;
 						//  ******* Choosed btn to loading place
 						go.transform.parent = LoadingPlace.transform.parent;
-						UILabel tmp = go.GetComponentInChildren<UILabel>();
-						tmp.enabled = true;tmp.text = "loading";
-						tmp.fontSize = DiviceDependantScreenValues.LoadingSize;tmp.depth =
+						UILabel label = go.GetComponentInChildren<UILabel>();
+						label.enabled = true;label.text = "loading";
+						label.fontSize = DiviceDependantScreenValues.LoadingSize;label.depth =
 							21;
 
 						turnTweenOnOff(go,typeof(TweenAlpha),true);
@@ -1265,36 +1265,36 @@ public class LevelManagerNgui : MonoBehaviour {
 		MediumFone.transform.parent.GetComponentInChildren<UILabel>().fontSize = DiviceDependantScreenValues.EasyMediumHardSize;
 		HardFone.transform.parent.GetComponentInChildren<UILabel>().fontSize = DiviceDependantScreenValues.EasyMediumHardSize;
 		//dialogs
-		UILabel[] tmp = NewGameDialog.GetComponentsInChildren<UILabel>();
-		for(int k=0;k<tmp.Length;k++){
-			tmp[k].fontSize = DiviceDependantScreenValues.DialogsSize;
+		UILabel[] labels = NewGameDialog.GetComponentsInChildren<UILabel>();
+		for(int k=0;k<labels.Length;k++){
+			labels[k].fontSize = DiviceDependantScreenValues.DialogsSize;
 		}
-		tmp = Dialog.GetComponentsInChildren<UILabel>();
-		for(int k=0;k<tmp.Length;k++){
-			tmp[k].fontSize = DiviceDependantScreenValues.DialogsSize;
+		labels = Dialog.GetComponentsInChildren<UILabel>();
+		for(int k=0;k<labels.Length;k++){
+			labels[k].fontSize = DiviceDependantScreenValues.DialogsSize;
 		}
-		tmp = oneway.GetComponentsInChildren<UILabel>();
-		for(int k=0;k<tmp.Length;k++){
-			tmp[k].fontSize = DiviceDependantScreenValues.DialogsSize;
+		labels = oneway.GetComponentsInChildren<UILabel>();
+		for(int k=0;k<labels.Length;k++){
+			labels[k].fontSize = DiviceDependantScreenValues.DialogsSize;
 		}
-		tmp = twoway.GetComponentsInChildren<UILabel>();
-		for(int k=0;k<tmp.Length;k++){
-			tmp[k].fontSize = DiviceDependantScreenValues.DialogsSize;
+		labels = twoway.GetComponentsInChildren<UILabel>();
+		for(int k=0;k<labels.Length;k++){
+			labels[k].fontSize = DiviceDependantScreenValues.DialogsSize;
 		}
-		tmp = ExitDialog.GetComponentsInChildren<UILabel>();
-		for(int k=0;k<tmp.Length;k++){
-			tmp[k].fontSize = DiviceDependantScreenValues.DialogsSize;
+		labels = ExitDialog.GetComponentsInChildren<UILabel>();
+		for(int k=0;k<labels.Length;k++){
+			labels[k].fontSize = DiviceDependantScreenValues.DialogsSize;
 		}
-		tmp = StoreDialog.GetComponentsInChildren<UILabel>();
-		for(int k=0;k<tmp.Length;k++){
-			tmp[k].fontSize = tmp[k].text.Contains("maze store") ? DiviceDependantScreenValues.StoreLabelSize : DiviceDependantScreenValues.StoreDialogSize;
+		labels = StoreDialog.GetComponentsInChildren<UILabel>();
+		for(int k=0;k<labels.Length;k++){
+			labels[k].fontSize = labels[k].text.Contains("maze store") ? DiviceDependantScreenValues.StoreLabelSize : DiviceDependantScreenValues.StoreDialogSize;
 		}
 
 		//sublevels
-		tmp = btn_container.GetComponentsInChildren<UILabel>();
-		for(int k=0;k<tmp.Length;k++){
-			if(tmp[k].text.Contains("Cells")){
-				tmp[k].fontSize = DiviceDependantScreenValues.CellsSize;
+		labels = btn_container.GetComponentsInChildren<UILabel>();
+		for(int k=0;k<labels.Length;k++){
+			if(labels[k].text.Contains("Cells")){
+				labels[k].fontSize = DiviceDependantScreenValues.CellsSize;
 			}
 		}
 	}
