@@ -402,7 +402,7 @@ public class GamePlay : MonoBehaviour
 		
         SaveLevels();
 		
-		SaveStars();
+		SaveTimes();
 		LevelManagerNgui.currentChoose = ChooseLevel.SubLevel;
         levelloaded = false;
         lmsub = null;
@@ -467,25 +467,25 @@ public class GamePlay : MonoBehaviour
 		return false;
 	}
 
-	public static void SaveStars()
+	public static void SaveTimes()
 	{
-        string Tmps = string.Empty;
+        string list = string.Empty;
         for (int i = 0; i < LevelManagerNgui.LevelTimeRuntime.Length; i++)
             {
-            if (i > 0) Tmps += ",";
-            Tmps += LevelManagerNgui.LevelTimeRuntime[i].ToString();
+            if (i > 0) list += ",";
+            list += LevelManagerNgui.LevelTimeRuntime[i].ToString();
             }
-        ObscuredPrefs.SetString("Times", Tmps);
+        ObscuredPrefs.SetString("Times", list);
 		}
 
 	public static void SaveLevels()
 	{
-		string Tmps = string.Empty;
+		string list = string.Empty;
 		for (int i = 0; i < LevelManagerNgui.subLevelsUnlocked.Length; i++)
 	    {
-			if (i != 0)	Tmps += ",";
-				Tmps += LevelManagerNgui.subLevelsUnlocked[i];
+			if (i != 0)	list += ",";
+				list += LevelManagerNgui.subLevelsUnlocked[i];
 	    }
-		ObscuredPrefs.SetString("Sublevel_Unlocked", Tmps);
+		ObscuredPrefs.SetString("Sublevel_Unlocked", list);
 		}
 }

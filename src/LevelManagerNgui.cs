@@ -684,7 +684,7 @@ public class LevelManagerNgui : MonoBehaviour {
 			// even if the maze is left early.
 			GamePlay.subLevel = GamePlay_subLevel;
 			GamePlay.SaveLevels();
-			GamePlay.SaveStars();
+			GamePlay.SaveTimes();
 			onetwoway();
 			GoToLevel(btnname_);
 			break;
@@ -1050,7 +1050,7 @@ public class LevelManagerNgui : MonoBehaviour {
 		GamePlay_subLevel = 0;
 		GamePlay.subLevel = 0;
 		GamePlay.SaveLevels();
-		GamePlay.SaveStars();
+		GamePlay.SaveTimes();
 		LevelsLocking();
 		LoadSubLevel(GamePlay.level,LevelTimeRuntime,subLevelsUnlocked);
 		onetwoway();
